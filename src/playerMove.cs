@@ -252,7 +252,7 @@ public class playerMove : P_moveObj
              // The map grid has the final say: the cell must be free in the map, not only free of
              // colliders.
              int next_map_id = map.map_instance.get_map_id_by_face(map_id, Face);
-            if(map.map_instance.is_move(next_map_id))
+            if(map.map_instance.is_move(next_map_id, false))
             {
                 map.map_instance.update_map_id_by_move(map_id, next_map_id);
                 map_id = next_map_id;
