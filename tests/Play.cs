@@ -38,6 +38,29 @@ public sealed class Play
     public static map Map => map.map_instance;
     public static UiManager Ui => UiManager.UiManager_instance;
 
+    /// <summary>Taps one step along a shortest walkable path toward the target cell.</summary>
+    public string StepToward(int target)
+    {
+        int start = Player.map_id, count = Map.wOf.Count;
+        var from = new System.Collections.Generic.Dictionary<int, int> { [start] = -1 };
+        var queue = new System.Collections.Generic.Queue<int>(new[] { start });
+        while (queue.Count > 0 && !from.ContainsKey(target))
+        {
+            int id = queue.Dequeue();
+            for (int f = 0; f < 6; f++)
+            {
+                int n = Map.get_map_id_by_face(id, f);
+                if (n < 0 || n >= count || from.ContainsKey(n) || !(n == target || Map.is_move(n, false))) continue;
+                from[n] = id;
+                queue.Enqueue(n);
+            }
+        }
+        if (!from.ContainsKey(target)) return Do("skip");
+        int step = target;
+        while (from[step] != start) step = from[step];
+        return Do("tap " + FaceTo(step));
+    }
+
     /// <summary>The face from the player's cell to a neighbouring cell id, or -1.</summary>
     public static int FaceTo(int id) => Enumerable.Range(0, 6).FirstOrDefault(f => Map.get_map_id_by_face(Player.map_id, f) == id, -1);
 }

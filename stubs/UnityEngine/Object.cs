@@ -11,7 +11,8 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string _name;
+        public virtual string name { get => _name; set => _name = value; }
         internal bool destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -112,6 +113,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
