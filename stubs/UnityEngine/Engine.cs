@@ -285,6 +285,8 @@ namespace UnityEngine
         // ---------------------------------------------------------------- triggers
         static void PhysicsStep()
         {
+            foreach (var body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
+                body.Step();
             var all = Colliders().ToList();
             var moving = all.Where(c => c.attachedRigidbody != null).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();

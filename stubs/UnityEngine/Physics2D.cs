@@ -45,12 +45,21 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
+        internal Vector2? target;
         public Vector2 position
         {
             get => transform.position;
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
-        public void MovePosition(Vector2 p) => position = p;
+        /// <summary>As in Unity, the body gets there at the next physics step, not at once.</summary>
+        public void MovePosition(Vector2 p) => target = p;
+
+        internal void Step()
+        {
+            if (target == null) return;
+            position = target.Value;
+            target = null;
+        }
     }
 
     public struct RaycastHit2D
