@@ -323,7 +323,7 @@ public static class MainScene
         var sm = player.AddComponent<SKILL_manager>();
         pm.Eye_obj = marker;
         pm.audio = audio;
-        pm.blockinglayer = Layers.Mask(Layers.Wall, Layers.Enemy, Layers.Corpse, Layers.Tower);
+        pm.blockinglayer = Layers.Mask(Layers.Wall, Layers.Enemy, Layers.Corpse, Layers.Tower, Layers.Water);
         pm.Exit = Layers.Mask(Layers.Exit);
         pm.blockinglayer_push1 = Layers.Mask(Layers.Wall, Layers.Enemy, Layers.Corpse, Layers.Tower);
         pm.blockinglayer_push2 = Layers.Mask(Layers.Exit);

@@ -52,7 +52,8 @@ public sealed class Play
             {
                 int n = Map.get_map_id_by_face(id, f);
                 if (n < 0 || n >= count || from.ContainsKey(n) || !(n == target || Map.is_move(n, false))
-                    || corpses.Any(c => (c - Map.get_position_by_id(n)).sqrMagnitude < 0.01f)) continue;
+                    || corpses.Any(c => (c - Map.get_position_by_id(n)).sqrMagnitude < 0.01f)
+                    || n != target && On(n).Any(o => o.GetComponent<water_die>() != null)) continue;
                 from[n] = id;
                 queue.Enqueue(n);
             }

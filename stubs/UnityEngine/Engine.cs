@@ -288,7 +288,7 @@ namespace UnityEngine
             foreach (var body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
                 body.Step();
             var all = Colliders().ToList();
-            var moving = all.Where(c => c.attachedRigidbody != null).ToList();
+            var moving = all.Where(c => c.attachedRigidbody != null).OrderBy(c => c.attachedRigidbody.moved).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var entered = new List<(Collider2D, Collider2D)>();
             foreach (var d in moving)
@@ -300,7 +300,7 @@ namespace UnityEngine
                     if (!(c.isTrigger || d.isTrigger) || !d.Overlaps(c)) continue;
                     var key = c.id < d.id ? (c, d) : (d, c);
                     now.Add(key);
-                    if (!touching.Contains(key)) entered.Add(key);
+                    if (!touching.Contains(key) && !entered.Contains(key)) entered.Add(key);
                 }
             }
             touching.Clear();

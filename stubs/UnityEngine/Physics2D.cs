@@ -45,14 +45,21 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
+        static int moves;
         internal Vector2? target;
+        /// <summary>When MovePosition was last called; trigger events go out in that order.</summary>
+        internal int moved;
         public Vector2 position
         {
             get => transform.position;
             set => transform.position = new Vector3(value.x, value.y, transform.position.z);
         }
         /// <summary>As in Unity, the body gets there at the next physics step, not at once.</summary>
-        public void MovePosition(Vector2 p) => target = p;
+        public void MovePosition(Vector2 p)
+        {
+            target = p;
+            moved = ++moves;
+        }
 
         internal void Step()
         {
