@@ -5,15 +5,6 @@ using Xunit;
 /// <summary>Guards, towers, corpses and shots on a floor whose own guards and towers are taken away.</summary>
 public class GuardTests
 {
-    static Play Floor()
-    {
-        var play = new Play(6);
-        play.Do("begin");
-        Play.Quiet();
-        play.Do("skip");
-        return play;
-    }
-
     /// <summary>A guard at the far end of a plain line, looking down it at the player.</summary>
     static Enemy Facing(Play play, int prefab, int[] line)
     {
@@ -28,17 +19,17 @@ public class GuardTests
     [Fact]
     public void Ranged_guards_shoot_fire_that_kills_ice_that_freezes_and_water_that_poisons()
     {
-        var play = Floor();
+        var play = Play.Floor();
         Facing(play, 5, Play.Line(3));
         Assert.Contains("states: frozen:3", play.Do("skip"));
         Assert.Equal(3, Play.Player.ice_turn);
 
-        play = Floor();
+        play = Play.Floor();
         Facing(play, 2, Play.Line(3));
         Assert.Contains("states: poisoned:2", play.Do("skip"));
         Assert.Equal(6, Play.Player.power);
 
-        play = Floor();
+        play = Play.Floor();
         Facing(play, 8, Play.Line(3));
         Assert.Contains("game_over", play.Do("skip"));
     }
@@ -46,13 +37,13 @@ public class GuardTests
     [Fact]
     public void Poison_drains_power_and_kills_at_zero_and_invincibility_stops_shots()
     {
-        var play = Floor();
+        var play = Play.Floor();
         Play.Player.power = 0;
         Play.Player.poisoning(1);
         play.Do("skip");
         Assert.True(Play.Gm.Stop);
 
-        play = Floor();
+        play = Play.Floor();
         Play.Player.unrivalled(3);
         Facing(play, 8, Play.Line(3));
         play.Do("skip");
@@ -63,7 +54,7 @@ public class GuardTests
     [Fact]
     public void A_guard_sees_only_the_cells_its_cone_reaches_and_not_through_walls()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(2);
         var guard = Play.PutGuard(1, line[0]);
         play.Do("wait 2");
@@ -77,7 +68,7 @@ public class GuardTests
     [Fact]
     public void A_watch_tower_reports_the_player_to_every_guard_and_hack_turns_it_off()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(3);
         Play.PutPlayer(line[0]);
         var far = Play.PutGuard(0, Enumerable.Range(0, 120).Where(Play.Plain).Last());
@@ -99,7 +90,7 @@ public class GuardTests
     [Fact]
     public void A_sniper_tower_shoots_the_player_it_sees()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(3);
         Play.PutPlayer(line[0]);
         var tower = Object.Instantiate(Play.Map.action_thing_obj[2], Play.Map.get_position_by_id(line[2]), Quaternion.identity).GetComponent<sniperTower>();
@@ -111,7 +102,7 @@ public class GuardTests
     [Fact]
     public void A_corpse_in_sight_alerts_the_guard_and_stunned_guards_and_corpses_pushed_into_water_drown()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(2);
         var guard = Play.PutGuard(1, line[0]);
         play.Do("wait 2");
@@ -121,7 +112,7 @@ public class GuardTests
         play.Do("skip");
         Assert.True(guard.warn);
 
-        play = Floor();
+        play = Play.Floor();
         int water = Enumerable.Range(0, 120).First(w => Play.On(w).Any(o => o.GetComponent<water_die>() != null)
             && Enumerable.Range(0, 6).Any(f => Play.Plain(Play.Map.get_map_id_by_face(w, (f + 3) % 6))
                 && Play.Plain(Play.Map.get_map_id_by_face(Play.Map.get_map_id_by_face(w, (f + 3) % 6), (f + 3) % 6))));

@@ -6,15 +6,6 @@ using Xunit;
 /// <summary>Ground items, chests and the bag, on a floor whose own guards and towers are taken away.</summary>
 public class ItemTests
 {
-    static Play Floor()
-    {
-        var play = new Play(6);
-        play.Do("begin");
-        Play.Quiet();
-        play.Do("skip");
-        return play;
-    }
-
     static skill_obj Skill(int id) => SKILL_manager.skill_instance.skill_list[id];
 
     /// <summary>Puts an item in the bag as a pick-up does, opens the bag, picks it and taps the face
@@ -33,7 +24,7 @@ public class ItemTests
     [Fact]
     public void Items_are_picked_up_stepped_through_and_dropped_and_a_full_bag_leaves_them()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(2);
         Play.PutPlayer(line[0]);
         Drop(Skill(4).resource_obj, line[1]);
@@ -57,7 +48,7 @@ public class ItemTests
     [Fact]
     public void Chests_may_be_traps_unless_lucky_and_demon_chests_open_only_past_their_sin()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var box = Play.Map.resource_box.First(b => b.tag == "resource_box");
         bool trapped = false;
         for (int i = 0; i < 20 && !trapped; i++)
@@ -79,7 +70,7 @@ public class ItemTests
             Assert.Equal(0, Play.Player.poisoning_turn);
         }
 
-        play = Floor();
+        play = Play.Floor();
         var demon = Drop(Play.Map.resource_box.First(b => b.tag == "resource_box_e"), Play.Player.map_id);
         play.Do("wait 2");
         Play.Player.check_thing();
@@ -95,7 +86,7 @@ public class ItemTests
     [Fact]
     public void Bag_items_on_the_player_stealth_antidote_invincible_potion_de_ice_memory_and_sin_scroll()
     {
-        var play = Floor();
+        var play = Play.Floor();
         Use(play, 4, 0);
         Assert.Equal(3, Play.Player.stealth_turn);
         Assert.Equal(0.5f, Play.Player.player_sprite.color.a);
@@ -122,7 +113,7 @@ public class ItemTests
     {
         foreach (var (id, corpse, stun) in new[] { (3, false, false), (10, true, false), (11, false, true) })
         {
-            var floor = Floor();
+            var floor = Play.Floor();
             var cells = Play.Line(3);
             Play.PutPlayer(cells[0]);
             Use(floor, id, Play.FaceTo(cells[1]));
@@ -135,7 +126,7 @@ public class ItemTests
             Assert.Equal(corpse, Engine.Objects.Any(o => o.GetComponent<die_enemy>() != null));
         }
 
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(3);
         Play.PutPlayer(line[0]);
         int face = Play.FaceTo(line[1]);

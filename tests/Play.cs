@@ -33,6 +33,16 @@ public sealed class Play
         return Last;
     }
 
+    /// <summary>A new run on seed 6's first floor with its guards and towers taken away.</summary>
+    public static Play Floor()
+    {
+        var play = new Play(6);
+        play.Do("begin");
+        Quiet();
+        play.Do("skip");
+        return play;
+    }
+
     public static GameManage Gm => GameManage.instance;
     public static playerMove Player => playerMove.instan;
     public static map Map => map.map_instance;

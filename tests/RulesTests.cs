@@ -44,3 +44,23 @@ public class MapRulesTests
         Assert.Contains(next, new[] { 44, 36 });
     }
 }
+
+public class FaceRulesTests
+{
+    class Piece : movObj
+    {
+        public int Sector(Vector3 at) => MovePoint(at, Vector3.zero);
+        public Vector3 Step(int face) => facepoint(face);
+    }
+
+    [Fact]
+    public void A_point_toward_each_neighbour_falls_in_that_face_and_one_straight_above_in_none()
+    {
+        var piece = new Piece();
+        for (int face = 0; face < 6; face++)
+            Assert.Equal(face, piece.Sector(piece.Step(face)));
+        Assert.Equal(3, piece.Sector(new Vector3(1f, 0.5f, 0f)));
+        Assert.Equal(2, piece.Sector(new Vector3(1f, 0.6f, 0f)));
+        Assert.Equal(-1, piece.Sector(new Vector3(0f, 1f, 0f)));
+    }
+}

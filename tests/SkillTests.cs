@@ -5,15 +5,6 @@ using Xunit;
 /// <summary>Cast-slot skills on a floor whose own guards and towers are taken away.</summary>
 public class SkillTests
 {
-    static Play Floor()
-    {
-        var play = new Play(6);
-        play.Do("begin");
-        Play.Quiet();
-        play.Do("skip");
-        return play;
-    }
-
     static Enemy Stunned(Play play, int cell)
     {
         var guard = Play.PutGuard(1, cell);
@@ -25,7 +16,7 @@ public class SkillTests
     [Fact]
     public void Fireball_kills_a_guard_two_cells_away_for_one_power_and_teleport_costs_two()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(3);
         Play.PutPlayer(line[0]);
         var guard = Play.PutGuard(1, line[2]);
@@ -44,7 +35,7 @@ public class SkillTests
     [Fact]
     public void A_bomb_blows_up_its_neighbours_after_three_turns_and_an_earth_wall_blocks_for_three()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(4);
         Play.PutPlayer(line[0]);
         var guard = Stunned(play, line[3]);
@@ -69,7 +60,7 @@ public class SkillTests
     [Fact]
     public void Shield_charge_stuns_and_knocks_back_and_the_crossbow_holds_one_arrow()
     {
-        var play = Floor();
+        var play = Play.Floor();
         var line = Play.Line(3);
         Play.PutPlayer(line[0]);
         var guard = Play.PutGuard(1, line[1]);
@@ -94,7 +85,7 @@ public class SkillTests
     [Fact]
     public void Passives_give_luck_refill_power_once_a_floor_and_hide_the_player_by_a_wall()
     {
-        var play = Floor();
+        var play = Play.Floor();
         Play.Ui.OF_skill_spacing(21, 0);
         Play.Ui.OF_skill_spacing(24, 1);
         Play.Ui.OF_skill_spacing(25, 2);
