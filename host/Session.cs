@@ -72,10 +72,23 @@ public class Session
         if (cmd == "board") return Board();
         if (cmd == "screen") { shown.Clear(); return Screen(); }
         if (cmd == "help") return Help;
+        if (OnPanel.TryGetValue(cmd, out var panel) && !(MainScene.Panels.TryGetValue(panel, out var go) && go != null && go.activeInHierarchy))
+            return "(no " + cmd + " button on screen: it is on " + panel + ")\n";
         if (!Do(cmd, arg)) return "unknown command: " + line + " (help lists them)";
         Settle();
         return Screen();
     }
+
+    /// <summary>Buttons that sit on a panel and can only be pressed while it shows.</summary>
+    static readonly Dictionary<string, string> OnPanel = new Dictionary<string, string>
+    {
+        ["begin"] = "home_buttons", ["continue"] = "continue_button", ["story"] = "story_screen", ["restart"] = "restart_button",
+        ["item"] = "bag", ["bagclose"] = "bag", ["resume"] = "pause_menu", ["reward"] = "reward_screen", ["giveup"] = "reward_screen",
+        ["giveupyes"] = "give_up_confirm", ["giveupno"] = "give_up_confirm", ["choose"] = "slot_chooser", ["confirm"] = "slot_chooser",
+        ["cancel"] = "slot_chooser", ["optionsclose"] = "options", ["difficulty"] = "options", ["bgm"] = "options", ["volume"] = "options",
+        ["logclose"] = "log_panel", ["notesclose"] = "note_panel", ["skillsprev"] = "skill_book", ["skillsnext"] = "skill_book",
+        ["skillsclose"] = "skill_book", ["lettersprev"] = "letters", ["lettersnext"] = "letters", ["lettersclose"] = "letters",
+    };
 
     bool Do(string cmd, string arg)
     {

@@ -5,23 +5,6 @@ using Xunit;
 /// <summary>Terrain, doors and floors: saved runs continued at a given floor, guards and towers taken away.</summary>
 public class FloorTests
 {
-    /// <summary>Continues a saved run at a floor (0-based), as the home screen's continue does.</summary>
-    static Play At(int lever, int difficulty = 1, int sin = 0)
-    {
-        var play = new Play(6);
-        PlayerPrefs.SetInt("lever_save", lever);
-        PlayerPrefs.SetInt("difficult_save", difficulty);
-        PlayerPrefs.SetInt("enemy_skill_num_save", sin);
-        PlayerPrefs.SetInt("power_save", 5);
-        for (int i = 1; i <= 8; i++) PlayerPrefs.SetInt("space" + i + "_save", -1);
-        for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("skill_save_space" + i, i);
-        play = new Play(6, prefs: play.Prefs);
-        play.Do("continue");
-        Play.Quiet();
-        play.Do("skip");
-        return play;
-    }
-
     static int With<T>() where T : Component =>
         Enumerable.Range(0, 120).First(c => Play.On(c).Any(o => o.GetComponent<T>() != null)
             && Enumerable.Range(0, 6).Any(f => Play.Plain(Play.Map.get_map_id_by_face(c, f))));
@@ -40,7 +23,7 @@ public class FloorTests
     [Fact]
     public void Grass_hides_the_player_from_guards()
     {
-        var play = At(0);
+        var play = Play.At(1);
         int grass = With<brush_stealth>();
         Play.PutPlayer(PlainBeside(grass));
         Assert.Contains("草丛隐身", play.Do("tap " + Play.FaceTo(grass)));
@@ -56,7 +39,7 @@ public class FloorTests
     [Fact]
     public void Ice_slides_the_player_on_along_its_step()
     {
-        var play = At(4);
+        var play = Play.At(4);
         int ice = Enumerable.Range(0, 120).First(c => Play.On(c).Any(o => o.GetComponent<ice_smooth>() != null)
             && Enumerable.Range(0, 6).Any(f => Play.Plain(Play.Map.get_map_id_by_face(c, f)) && Play.Plain(Play.Map.get_map_id_by_face(c, (f + 3) % 6))));
         int face = Enumerable.Range(0, 6).First(f => Play.Plain(Play.Map.get_map_id_by_face(ice, f)) && Play.Plain(Play.Map.get_map_id_by_face(ice, (f + 3) % 6)));
@@ -70,7 +53,7 @@ public class FloorTests
     [Fact]
     public void A_fire_vent_marks_the_player_beside_it_then_strikes_if_the_player_stays()
     {
-        var play = At(8);
+        var play = Play.At(8);
         int vent = With<fire_die>();
         Play.PutPlayer(PlainBeside(vent));
         for (int i = 0; i < 40 && !Engine.Objects.Any(o => o.name.StartsWith("flame_warn")); i++) play.Do("skip");
@@ -81,7 +64,7 @@ public class FloorTests
     [Fact]
     public void The_door_offers_two_rewards_and_giving_up_goes_on_to_the_next_floor_saved()
     {
-        var play = At(1);
+        var play = Play.At(1);
         string screen = ThroughTheDoor(play);
         Assert.Contains("reward: 穿越第2道门", screen);
         Assert.Contains("give_up_confirm", play.Do("giveup"));
@@ -94,7 +77,7 @@ public class FloorTests
     [Fact]
     public void An_active_reward_goes_to_the_chosen_cast_slot_unless_it_is_already_held()
     {
-        var play = At(3);
+        var play = Play.At(3);
         ThroughTheDoor(play);
         int offered = Play.Ui.reward_space_num[0];
         Assert.True(SKILL_manager.skill_instance.skill_list[offered].is_skill);
@@ -110,14 +93,14 @@ public class FloorTests
     [Fact]
     public void Too_much_sin_turns_on_fog_and_easy_difficulty_gives_power_and_a_higher_limit()
     {
-        var play = At(1, difficulty: 1, sin: 10);
+        var play = Play.At(1, difficulty: 1, sin: 10);
         ThroughTheDoor(play);
         play.Do("giveup", "giveupyes");
         Assert.Equal(1, Play.Gm.is_black);
         Assert.Contains(Engine.Objects, o => o.layer == Layers.Fog);
         Assert.Equal(5, Play.Player.power);
 
-        play = At(1, difficulty: 0, sin: 10);
+        play = Play.At(1, difficulty: 0, sin: 10);
         ThroughTheDoor(play);
         play.Do("giveup", "giveupyes");
         Assert.Equal(0, Play.Gm.is_black);
@@ -127,7 +110,7 @@ public class FloorTests
     [Fact]
     public void The_last_door_shows_success_and_deletes_the_save()
     {
-        var play = At(11);
+        var play = Play.At(11);
         string screen = ThroughTheDoor(play);
         Assert.Contains("success_screen", screen);
         Assert.Equal(0, PlayerPrefs.GetInt("lever_save"));

@@ -152,13 +152,7 @@ public class ItemTests
     [Fact]
     public void Flying_crosses_two_cells_over_water_and_the_lamp_clears_fog()
     {
-        var play = new Play(6);
-        PlayerPrefs.SetInt("is_black_save", 1);
-        PlayerPrefs.SetInt("lever_save", 1);
-        for (int i = 1; i <= 8; i++) PlayerPrefs.SetInt("space" + i + "_save", -1);
-        play.Do("continue");
-        Play.Quiet();
-        play.Do("skip");
+        var play = Play.At(1, black: 1);
         int fogged = Engine.Objects.Count(o => o.layer == Layers.Fog);
         Use(play, 16, -1);
         play.Do("wait 2");

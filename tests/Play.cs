@@ -43,6 +43,24 @@ public sealed class Play
         return play;
     }
 
+    /// <summary>Continues a saved run at a floor (0-based), as the home screen's continue does.</summary>
+    public static Play At(int lever, int difficulty = 1, int sin = 0, int black = 0)
+    {
+        var play = new Play(6);
+        PlayerPrefs.SetInt("lever_save", lever);
+        PlayerPrefs.SetInt("difficult_save", difficulty);
+        PlayerPrefs.SetInt("enemy_skill_num_save", sin);
+        PlayerPrefs.SetInt("power_save", 5);
+        PlayerPrefs.SetInt("is_black_save", black);
+        for (int i = 1; i <= 8; i++) PlayerPrefs.SetInt("space" + i + "_save", -1);
+        for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("skill_save_space" + i, i);
+        play = new Play(6, prefs: play.Prefs);
+        play.Do("continue");
+        Quiet();
+        play.Do("skip");
+        return play;
+    }
+
     public static GameManage Gm => GameManage.instance;
     public static playerMove Player => playerMove.instan;
     public static map Map => map.map_instance;
