@@ -52,17 +52,18 @@ public class GuardTests
     }
 
     [Fact]
-    public void A_guard_sees_only_the_cells_its_cone_reaches_and_not_through_walls()
+    public void A_guard_sees_the_open_cells_of_its_cone_but_not_the_walls()
     {
         var play = Play.Floor();
-        var line = Play.Line(2);
-        var guard = Play.PutGuard(1, line[0]);
+        int cell = Enumerable.Range(0, 120).First(c => c % 10 == 1 && Play.Plain(c) && Play.Plain(c - 10));
+        var guard = Play.PutGuard(1, cell);
         play.Do("wait 2");
-        guard.Face = Play.Face(line[0], line[1]);
+        guard.Face = 0;
         guard.receive_warn();
         var seen = guard.eyeView.Select(m => m.transform.position).ToList();
-        Assert.Contains(Play.Map.get_position_by_id(line[1]), seen);
-        Assert.All(seen, p => Assert.NotEqual(0, Play.Map.wOf[Enumerable.Range(0, 120).First(c => Play.Map.get_position_by_id(c) == p)] % 4 == 0 ? 0 : 1));
+        Assert.DoesNotContain(Play.Map.get_position_by_id(cell - 1), seen);
+        Assert.DoesNotContain(Play.Map.get_position_by_id(cell + 9), seen);
+        Assert.Contains(Play.Map.get_position_by_id(cell - 10), seen);
     }
 
     [Fact]

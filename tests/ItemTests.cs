@@ -98,6 +98,9 @@ public class ItemTests
         Play.Player.power = 5;
         Use(play, 9, 0);
         Assert.Equal(6, Play.Player.power);
+        Play.Player.power = 7;
+        Use(play, 9, 0);
+        Assert.Equal(7, Play.Player.power);
         Play.Player.ice(3);
         Use(play, 12, 0);
         Assert.Equal(0, Play.Player.ice_turn);
