@@ -77,6 +77,7 @@ public class GuardTests
         tower.init(line[2]);
         tower.Face = Play.Face(line[2], line[1]);
         play.Do("skip");
+        Assert.Equal(Play.Face(line[2], line[1]) + 1, tower.Face);
         Assert.True(far.danger);
         Assert.Equal(line[0], far.danger_map_id);
 
