@@ -14,10 +14,9 @@ for (int i = 0; i < args.Length; i++)
         case "--scene": scene = args[++i]; break;
     }
 }
-string root = AppContext.BaseDirectory;
-while (root != null && !Directory.Exists(Path.Combine(root, "StreamingAssets"))) root = Path.GetDirectoryName(root);
-UnityEngine.Application.dataPath = root ?? ".";
-UnityEngine.Application.streamingAssetsPath = Path.Combine(root ?? ".", "StreamingAssets");
+string root = Session.ProjectRoot();
+UnityEngine.Application.dataPath = root;
+UnityEngine.Application.streamingAssetsPath = Path.Combine(root, "StreamingAssets");
 
 var session = new Session(prefs, seed);
 Console.Write(session.Start(scene));

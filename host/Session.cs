@@ -12,6 +12,14 @@ public class Session
     const int MaxFrames = 1200;
     readonly Dictionary<string, string> shown = new Dictionary<string, string>();
 
+    /// <summary>The project folder: the nearest folder above the start that holds StreamingAssets.</summary>
+    public static string ProjectRoot()
+    {
+        string root = AppContext.BaseDirectory;
+        while (root != null && !System.IO.Directory.Exists(System.IO.Path.Combine(root, "StreamingAssets"))) root = System.IO.Path.GetDirectoryName(root);
+        return root ?? ".";
+    }
+
     public Session(string prefsPath, int? seed)
     {
         PlayerPrefs.FilePath = prefsPath;

@@ -16,9 +16,7 @@ public sealed class Play
 
     public Play(int seed = 1, bool storySeen = true, string prefs = null, string scene = "main")
     {
-        string root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "StreamingAssets"))) root = Path.GetDirectoryName(root);
-        Application.streamingAssetsPath = Path.Combine(root, "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(Session.ProjectRoot(), "StreamingAssets");
         Application.dataPath = Directory.CreateTempSubdirectory().FullName;
         Prefs = prefs ?? Path.Combine(Application.dataPath, "test.prefs.json");
         Session = new Session(Prefs, seed);
@@ -46,7 +44,8 @@ public sealed class Play
     /// <summary>Continues a saved run at a floor (0-based), as the home screen's continue does.</summary>
     public static Play At(int lever, int difficulty = 1, int sin = 0, int black = 0)
     {
-        var play = new Play(6);
+        string prefs = Path.Combine(Directory.CreateTempSubdirectory().FullName, "test.prefs.json");
+        PlayerPrefs.FilePath = prefs;
         PlayerPrefs.SetInt("lever_save", lever);
         PlayerPrefs.SetInt("difficult_save", difficulty);
         PlayerPrefs.SetInt("enemy_skill_num_save", sin);
@@ -54,7 +53,7 @@ public sealed class Play
         PlayerPrefs.SetInt("is_black_save", black);
         for (int i = 1; i <= 8; i++) PlayerPrefs.SetInt("space" + i + "_save", -1);
         for (int i = 0; i < 3; i++) PlayerPrefs.SetInt("skill_save_space" + i, i);
-        play = new Play(6, prefs: play.Prefs);
+        var play = new Play(6, prefs: prefs);
         play.Do("continue");
         Quiet();
         play.Do("skip");
@@ -151,5 +150,5 @@ public sealed class Play
     public static int Face(int from, int to) => Enumerable.Range(0, 6).FirstOrDefault(f => Map.get_map_id_by_face(from, f) == to, -1);
 
     /// <summary>The face from the player's cell to a neighbouring cell id, or -1.</summary>
-    public static int FaceTo(int id) => Enumerable.Range(0, 6).FirstOrDefault(f => Map.get_map_id_by_face(Player.map_id, f) == id, -1);
+    public static int FaceTo(int id) => Face(Player.map_id, id);
 }

@@ -79,7 +79,7 @@ namespace UnityEngine
             PhysicsStep();
             foreach (var b in Behaviours().Where(b => !b.started && b.gameObject.awoken))
             {
-                if (!Alive(b) || b.started) continue;
+                if (!Alive(b)) continue;
                 b.started = true;
                 Call(b, "Start");
             }

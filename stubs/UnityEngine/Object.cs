@@ -98,8 +98,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public IEnumerable<T> GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>();
-
         public void SetActive(bool value)
         {
             if (activeSelf == value) return;
@@ -148,8 +146,6 @@ namespace UnityEngine
                 value?.children.Add(this);
             }
         }
-
-        public IEnumerable<Transform> Children => children;
     }
 
     public class Behaviour : Component
@@ -162,8 +158,6 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine
@@ -175,9 +169,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }

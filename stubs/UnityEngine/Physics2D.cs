@@ -72,9 +72,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
-        public float fraction;
+        internal float fraction;
         public Transform transform => collider == null ? null : collider.transform;
     }
 
@@ -91,13 +89,12 @@ namespace UnityEngine
         public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = -1)
         {
             var hits = new List<RaycastHit2D>();
-            float length = (float)Math.Sqrt((end - start).sqrMagnitude);
             foreach (var c in Engine.Colliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t = c.Intersect(start, end);
                 if (t < 0f) continue;
-                hits.Add(new RaycastHit2D { collider = c, fraction = t, distance = t * length, point = start + (end - start) * t });
+                hits.Add(new RaycastHit2D { collider = c, fraction = t });
             }
             return hits.OrderBy(h => h.fraction).ToArray();
         }

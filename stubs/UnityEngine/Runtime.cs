@@ -26,8 +26,7 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static readonly List<string> Lines = new List<string>();
-        public static void Log(object message) => Lines.Add(message?.ToString());
+        public static void Log(object message) => Console.Error.WriteLine(message);
     }
 
     /// <summary>Preferences kept in a JSON file, so a run can be continued after a restart.</summary>
@@ -207,7 +206,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo();
     }
 }
