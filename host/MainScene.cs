@@ -173,7 +173,7 @@ public static class MainScene
         // ------------------------------------------------------------ tiles
         GameObject Floor(string name) => Asset(name, "floor", Layers.Default);
         GameObject Wall(string name) => Asset(name, "wall", Layers.Wall);
-        var water = Asset("water", "water", Layers.Water, trigger: true);
+        var water = Asset("water", "wall", Layers.Water, trigger: true);
         Add<water_die>(water, w => w.water = splash);
         var grass = Floor("grass");
         Add<brush_stealth>(grass, b => b.blockinglayer = Layers.Mask(Layers.Player));

@@ -743,12 +743,12 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
         int temp = 3;
         if (lever_num == mini_max_lever)
         {
-            // Both draws use indexes from 0. With 9 entries, (9-3)/2 = 3 gives index 0..2 and 6-3
-            // = 3 also gives 0..2, so the two offers can be the same skill.
+            // The first draw takes an index from the first half of the list without its last 3
+            // entries, the second from the other half: with 9 entries, 0..2 and 3..5.
             int num = UnityEngine.Random.Range(0, (skill_id_list.Length - 3) / 2);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 0);
-            num = UnityEngine.Random.Range(0, (skill_id_list.Length - 3) - (skill_id_list.Length - 3) / 2);
+            num = UnityEngine.Random.Range((skill_id_list.Length - 3) / 2, skill_id_list.Length - 3);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 1);
             UiManager.UiManager_instance.next_show(lever_num);
@@ -759,7 +759,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
             int num = UnityEngine.Random.Range(0, skill_id_list.Length / 2);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 0);
-            num = UnityEngine.Random.Range(0, skill_id_list.Length - skill_id_list.Length / 2);
+            num = UnityEngine.Random.Range(skill_id_list.Length / 2, skill_id_list.Length);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 1);
             UiManager.UiManager_instance.next_show(lever_num);
@@ -770,7 +770,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
             int num = UnityEngine.Random.Range(0, skill_id_list.Length / 2);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 0);
-            num = UnityEngine.Random.Range(0, skill_id_list.Length - skill_id_list.Length / 2);
+            num = UnityEngine.Random.Range(skill_id_list.Length / 2, skill_id_list.Length);
             temp = skill_id_list[num];
             UiManager.UiManager_instance.reward_spacing(temp, 1);
             UiManager.UiManager_instance.next_show(lever_num);

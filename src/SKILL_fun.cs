@@ -354,6 +354,8 @@ public class SKILL_fun : MonoBehaviour
         // there to pick up later.
         if (falg)
         {
+            // Taken off the ground at once, so check_thing below no longer finds it.
+            UiManager.UiManager_instance.thing_obj.SetActive(false);
             Destroy(UiManager.UiManager_instance.thing_obj);
             playerMove.instan.check_thing();
         }

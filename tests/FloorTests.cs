@@ -75,10 +75,17 @@ public class FloorTests
     }
 
     [Fact]
-    public void An_active_reward_goes_to_the_chosen_cast_slot_unless_it_is_already_held()
+    public void Doors_4_and_8_offer_one_skill_from_each_half_and_an_active_reward_goes_to_the_chosen_cast_slot()
     {
+        ThroughTheDoor(Play.At(7));
+        var list = Play.Gm.skill_id_list;
+        Assert.Contains(Play.Ui.reward_space_num[0], list.Take(list.Length / 2));
+        Assert.Contains(Play.Ui.reward_space_num[1], list.Skip(list.Length / 2));
+
         var play = Play.At(3);
         ThroughTheDoor(play);
+        Assert.Contains(Play.Ui.reward_space_num[0], list.Take((list.Length - 3) / 2));
+        Assert.Contains(Play.Ui.reward_space_num[1], list.Take(list.Length - 3).Skip((list.Length - 3) / 2));
         int offered = Play.Ui.reward_space_num[0];
         Assert.True(SKILL_manager.skill_instance.skill_list[offered].is_skill);
         Play.Ui.OF_skill_spacing(offered, 2);

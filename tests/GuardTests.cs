@@ -102,7 +102,7 @@ public class GuardTests
     }
 
     [Fact]
-    public void A_corpse_in_sight_alerts_the_guard_and_stunned_guards_and_corpses_pushed_into_water_drown()
+    public void A_corpse_in_sight_alerts_the_guard_and_stunned_guards_and_corpses_pushed_into_water_go_under()
     {
         var play = Play.Floor();
         var line = Play.Line(2);
@@ -129,5 +129,11 @@ public class GuardTests
         Assert.DoesNotContain(guard, Play.Gm.Enemy_list);
         Assert.True(guard == null);
         Assert.Equal(next, Play.Player.map_id);
+
+        Play.PutPlayer(Play.Map.get_map_id_by_face(next, (face + 3) % 6));
+        Object.Instantiate(Play.Map.enemy_obj[1].GetComponent<Enemy>().die_enemy, Play.Map.get_position_by_id(next), Quaternion.identity)
+            .GetComponent<die_enemy>().map_id = next;
+        play.Do("push", "tap " + face);
+        Assert.DoesNotContain(Engine.Objects, o => o.GetComponent<die_enemy>() != null);
     }
 }

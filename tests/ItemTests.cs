@@ -33,16 +33,18 @@ public class ItemTests
         Assert.Contains("underfoot: resource_bullet", play.Do("next"));
         Assert.Contains("bag: skill_power empty", play.Do("pick"));
         Assert.Contains("underfoot: resource_stealth", play.Last);
+        Assert.Contains("bag: skill_power skill_stealth empty", play.Do("pick"));
+        Assert.Contains("underfoot: empty", play.Last);
 
         play.Do("bag", "item 1");
         Assert.Contains("underfoot: drop", play.Last);
-        Assert.Contains("bag: empty", play.Do("pick"));
-        Assert.Equal(2, Engine.Objects.Count(o => o.layer == Layers.Item && (o.transform.position - Play.Player.transform.position).sqrMagnitude < 0.01f));
+        Assert.Contains("bag: empty skill_stealth empty", play.Do("pick"));
+        Assert.Equal(1, Engine.Objects.Count(o => o.layer == Layers.Item && (o.transform.position - Play.Player.transform.position).sqrMagnitude < 0.01f));
 
-        for (int i = 0; i < 8; i++) Skill(5).skill_times_add();
+        for (int i = 0; i < 7; i++) Skill(5).skill_times_add();
         play.Do("screen");
         Assert.Contains("背包满", play.Do("pick"));
-        Assert.Equal(2, Engine.Objects.Count(o => o.layer == Layers.Item && (o.transform.position - Play.Player.transform.position).sqrMagnitude < 0.01f));
+        Assert.Equal(1, Engine.Objects.Count(o => o.layer == Layers.Item && (o.transform.position - Play.Player.transform.position).sqrMagnitude < 0.01f));
     }
 
     [Fact]
