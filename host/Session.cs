@@ -80,18 +80,23 @@ public class Session
         if (cmd == "board") return Board();
         if (cmd == "screen") { shown.Clear(); return Screen(); }
         if (cmd == "help") return Help;
-        if (OnPanel.TryGetValue(cmd, out var panel) && !(MainScene.Panels.TryGetValue(panel, out var go) && go != null && go.activeInHierarchy))
-            return "(no " + cmd + " button on screen: it is on " + panel + ")\n";
-        if (!Do(cmd, arg)) return "unknown command: " + line + " (help lists them)";
+        if (cmd != "story" && cmd != "wait" && Shows("story_screen"))
+            return "(the story screen covers the screen: only its story button can be pressed)\n";
+        if (OnPanel.TryGetValue(cmd, out var panel) && !panel.Split(' ').Any(Shows))
+            return "(no " + cmd + " button on screen: it is on " + panel.Replace(" ", " or ") + ")\n";
+        if (!Do(cmd, arg)) return "unknown command: " + line + " (help lists them)\n";
         Settle();
         return Screen();
     }
 
-    /// <summary>Buttons that sit on a panel and can only be pressed while it shows.</summary>
+    static bool Shows(string panel) => MainScene.Panels.TryGetValue(panel, out var go) && go != null && go.activeInHierarchy;
+
+    /// <summary>Buttons that sit on a panel (or on one of several) and can only be pressed while it shows.</summary>
     static readonly Dictionary<string, string> OnPanel = new Dictionary<string, string>
     {
         ["begin"] = "home_buttons", ["continue"] = "continue_button", ["story"] = "story_screen", ["restart"] = "restart_button",
-        ["item"] = "bag", ["bagclose"] = "bag", ["resume"] = "pause_menu", ["reward"] = "reward_screen", ["giveup"] = "reward_screen",
+        ["item"] = "bag", ["bagclose"] = "bag", ["resume"] = "pause_menu pause_menu_tutorial",
+        ["home"] = "pause_menu", ["exittutorial"] = "pause_menu_tutorial", ["reteach"] = "home_buttons", ["reward"] = "reward_screen", ["giveup"] = "reward_screen",
         ["giveupyes"] = "give_up_confirm", ["giveupno"] = "give_up_confirm", ["choose"] = "slot_chooser", ["confirm"] = "slot_chooser",
         ["cancel"] = "slot_chooser", ["optionsclose"] = "options", ["difficulty"] = "options", ["bgm"] = "options", ["volume"] = "options",
         ["logclose"] = "log_panel", ["notesclose"] = "note_panel", ["skillsprev"] = "skill_book", ["skillsnext"] = "skill_book",
@@ -120,13 +125,14 @@ public class Session
             case "resume": Gm.game_pause_dis_fun(); return true;
             case "quit": Gm.game_exit(); return true;
             case "reteach": Gm.re_teach(); return true;
-            case "slot": new Action[] { Fun.OF_skill_apace1, Fun.OF_skill_apace2, Fun.OF_skill_apace3 }[n - 1](); return true;
+            case "exittutorial": Gm.teach_over(); return true;
+            case "slot" when n >= 1 && n <= 3: new Action[] { Fun.OF_skill_apace1, Fun.OF_skill_apace2, Fun.OF_skill_apace3 }[n - 1](); return true;
             case "fire": Fun.FireSkill(); return true;
             case "push": Fun.PushSkill(); return true;
             case "door": Fun.DoorSkill(); return true;
             case "bag": Fun.BOX_open(); return true;
             case "bagclose": Fun.BOX_close(); return true;
-            case "item":
+            case "item" when n >= 1 && n <= 8:
                 new Action[] { Fun.Box_space1, Fun.Box_space2, Fun.Box_space3, Fun.Box_space4, Fun.Box_space5,
                     Fun.Box_space6, Fun.Box_space7, Fun.Box_space8 }[n - 1]();
                 return true;
@@ -134,7 +140,7 @@ public class Session
             case "prev": playerMove.instan.thing_pre(); return true;
             case "next": playerMove.instan.thing_next(); return true;
             case "reward": (n == 1 ? (Action)Fun.reward_sec1 : Fun.reward_sec2)(); return true;
-            case "choose": new Action[] { Fun.select_akill_space1, Fun.select_akill_space2, Fun.select_akill_space3 }[n - 1](); return true;
+            case "choose" when n >= 1 && n <= 3: new Action[] { Fun.select_akill_space1, Fun.select_akill_space2, Fun.select_akill_space3 }[n - 1](); return true;
             case "confirm": Ui.skill_select_enable(); return true;
             case "cancel": Ui.skill_select_dis(); return true;
             case "giveup": Ui.button_GiveUP_reward(); return true;
@@ -262,7 +268,7 @@ public class Session
     }
 
     public const string Help = @"commands:
-  begin | continue | restart | home | skip | pause | resume | quit | story | reteach
+  begin | continue | restart | home | skip | pause | resume | exittutorial | quit | story | reteach
   tap F (face 0 left, 1 up-left, 2 up-right, 3 right, 4 down-right, 5 down-left) | click X Y | wait N
   slot 1-3 | fire | push | door | bag | bagclose | item 1-8 | pick | prev | next
   reward 1-2 | choose 1-3 | confirm | cancel | giveup | giveupyes | giveupno

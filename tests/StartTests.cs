@@ -18,6 +18,7 @@ public class StartTests
         Assert.Contains("home_screen", play.Last);
         Assert.Contains("story_screen", play.Last);
         Assert.DoesNotContain("continue_button", play.Last);
+        Assert.Contains("only its story button", play.Do("begin"));
     }
 
     [Fact]
@@ -112,7 +113,9 @@ public class StartTests
         Assert.Contains("level: 第2关", screen);
         Assert.False(Play.Gm.pause);
 
-        screen = again.Do("home");
+        Assert.Contains("no home button", again.Do("home"));
+        Assert.StartsWith("unknown command", again.Do("slot"));
+        screen = again.Do("pause", "home");
         Assert.Contains("home_screen", screen);
     }
 

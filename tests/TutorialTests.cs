@@ -23,7 +23,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void Only_clicks_between_the_ui_bands_continue_and_the_exit_waits_for_the_last_step()
+    public void Only_clicks_between_the_ui_bands_continue_the_exit_waits_for_the_last_step_and_the_pause_menu_leaves()
     {
         var play = new Play(storySeen: false);
         play.Do("story", "tap 3", "tap 3", "tap 2");
@@ -37,5 +37,12 @@ public class TutorialTests
         play.Do("tap 2");
         Assert.Equal("请完成教程！", Play.Ui.UI_game_note.text);
         Assert.True(Play.Gm.is_teach);
+
+        Assert.Contains("pause_menu_tutorial", play.Do("pause"));
+        play.Do("resume");
+        Assert.False(Play.Gm.pause);
+        string screen = play.Do("pause", "exittutorial");
+        Assert.Contains("home_screen", screen);
+        Assert.Contains("skip_button", screen);
     }
 }
