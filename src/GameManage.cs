@@ -131,7 +131,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
         // instead.
         int num = PlayerPrefs.GetInt("bgm_num");
         set_bgm(num);
-        float value = PlayerPrefs.GetFloat("BGM_value");
+        float value = PlayerPrefs.GetFloat("BGM_value", 0.5f);
         set_bgm_value(value);
 
         //延迟开启
@@ -330,6 +330,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
         player_OF_skill_init();
         suc_flag = false;
         playerturn = true;
+        playerturn_flag = true;
         pause = false;
     }
 
@@ -380,6 +381,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
         load_game();
         suc_flag = false;
         playerturn = true;
+        playerturn_flag = true;
         pause = false;
     }
 
@@ -508,8 +510,9 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
                 yield return null;
             }
             // Removing an object from the list shifts the rest down, so i-- keeps the next object
-            // from being skipped. The GameObject is destroyed 0.5 seconds later.
-            if (action_thing[i].GetComponent<Dynamic_env>().dis())          //环境物体攻击过后销毁
+            // from being skipped. The GameObject is destroyed 0.5 seconds later. The nested pass
+            // may have removed objects already, so i can be past the end.
+            if (i < action_thing.Count && action_thing[i].GetComponent<Dynamic_env>().dis())          //环境物体攻击过后销毁
             {
                 Destroy(action_thing[i], 0.5f);
                 action_thing.Remove(action_thing[i]);

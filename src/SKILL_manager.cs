@@ -60,13 +60,12 @@ public class SKILL_manager : MonoBehaviour
     //选择技能
     public bool select_skill(int skill_id,int space_num)
     {
-        // Stored before the checks below, so even a rejected call replaces the remembered bag
-        // slot.
-        box_space_num = space_num;
         if (GameManage.instance.Stop)
         {
             return false;
         }
+        // Stored after the stop check, so a call refused there keeps the remembered bag slot.
+        box_space_num = space_num;
         // Selecting again while a skill is chosen acts as a cancel and selects nothing new.
         if (select_id != -1)
         {

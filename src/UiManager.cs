@@ -559,7 +559,15 @@ public class UiManager : MonoBehaviour
             // A missing key reads as 0, which is a valid skill id. Whatever skill 0 is gets placed
             // in a slot that was never saved.
             skill_id = PlayerPrefs.GetInt("skill_save_space" + i);
-            OF_skill_spacing(skill_id, i);
+            // A slot saved as -1 was empty and stays empty.
+            if (skill_id > -1)
+            {
+                OF_skill_spacing(skill_id, i);
+            }
+            else
+            {
+                OF_skill_space_clear(i);
+            }
             // The extra reset only runs when the saved counter for skill 14 is 0.
             if(skill_id == 14 && PlayerPrefs.GetInt("skill14_arrow")==0)
             {

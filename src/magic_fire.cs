@@ -40,7 +40,8 @@ public class magic_fire : Trigger_die_enemy
             // Casts a short diagonal segment back onto the trap's own position to find an ice
             // collider under it; only ice_blockinglayer is tested.
             RaycastHit2D hit = Physics2D.Linecast(end, start, ice_blockinglayer);
-            ice_smooth test = hit.transform.GetComponent<ice_smooth>();
+            // Nothing is hit where no ice lies under the trap.
+            ice_smooth test = hit.transform != null ? hit.transform.GetComponent<ice_smooth>() : null;
             if (test != null)
             {
                 // Grid cell becomes map_wall (0 in the grid code) and a wall[0] prefab is spawned

@@ -606,13 +606,18 @@ public class map : MonoBehaviour
             {
                 int n = Random.Range(0, stack_wall.Count);
                 pos = stack_wall[n];
-                wOf[pos] = map_road;
-                road.Add(pos);
-                if (pos > 4 * map_W)
+                // The candidates include cells already visited as road. Those are walked through
+                // again but not added to road and enemy_pool a second time.
+                if (wOf[pos] != map_road)
                 {
-                    if (pos < 80 || pos % map_W < 5)
+                    wOf[pos] = map_road;
+                    road.Add(pos);
+                    if (pos > 4 * map_W)
                     {
-                        enemy_pool.Add(pos);
+                        if (pos < 80 || pos % map_W < 5)
+                        {
+                            enemy_pool.Add(pos);
+                        }
                     }
                 }
             }

@@ -79,6 +79,8 @@ public class playerMove : P_moveObj
         dis_stealth_fun();
         poisoning_turn = 0;
         unrivalled_turn = 0;
+        UiManager.UiManager_instance.disShow_state(0);
+        UiManager.UiManager_instance.disShow_state(1);
         ice_turn = 0;
         anim.enabled = true;
         is_lever_restart = true;

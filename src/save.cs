@@ -149,7 +149,7 @@ public class xmlSave : MonoBehaviour
             }
             else
             {
-                syory1 = ReadXml_android("gameData.xml", str_id);
+                syory1 = ReadXml("gameData.xml", str_id);
             }
             Debug.Log(syory1);
         }

@@ -14,6 +14,7 @@ public class skill_change : skill_obj
     }
     public override void skill_release(Vector2 position, int face, Vector3 player_position)//释放技能
     {
+        times--;//判定次数
         audio_play();
         Vector2 pos1 = position;
         // A short 0.3 by 0.3 diagonal linecast probes only the target cell for an enemy collider.

@@ -40,8 +40,6 @@ public class skill_dong : skill_obj
         if (playerMove.instan.push_obj(select_GameObject[face], face))
         {
             UiManager.UiManager_instance.show_game_note_add("击退敌人！");
-            // On a successful push end_of_round is called here and again below, so it runs twice.
-            playerMove.instan.end_of_round();//统筹策划回合
         }
         else
         { UiManager.UiManager_instance.show_game_note_add("有障碍物，无法击退！"); }

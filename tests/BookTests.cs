@@ -47,5 +47,7 @@ public class BookTests
         play = new Play(scene: "xml");
         Assert.True(File.Exists(Path.Combine(Application.dataPath, "story.xml")));
         Assert.Contains(",Memory 1,(placeholder text of memory 1)", play.Do("press 显示数据"));
+        // An unknown id: the file reader answers with the file's path.
+        Assert.Contains("gameData.xml", play.Do("type 0 9", "press 显示数据"));
     }
 }

@@ -65,6 +65,7 @@ public class FloorTests
     public void The_door_offers_two_rewards_and_giving_up_goes_on_to_the_next_floor_saved()
     {
         var play = Play.At(1);
+        Play.Ui.OF_skill_space_clear(1);
         string screen = ThroughTheDoor(play);
         Assert.Contains("reward: 穿越第2道门", screen);
         Assert.Contains("give_up_confirm", play.Do("giveup"));
@@ -72,6 +73,9 @@ public class FloorTests
         Assert.Contains("level: 第3关", screen);
         Assert.Equal(2, PlayerPrefs.GetInt("lever_save"));
         Assert.Equal(5, PlayerPrefs.GetInt("power_save"));
+
+        // A cast slot saved empty loads empty.
+        Assert.Contains("cast slots: skill_gun empty skill_push", new Play(6, prefs: play.Prefs).Do("continue"));
     }
 
     [Fact]

@@ -147,6 +147,7 @@ public class ItemTests
         Assert.Equal(line[0], far.map_id);
         Assert.Equal(line[2], Play.Player.map_id);
         Assert.True(far.warn);
+        Assert.Equal(0, Skill(19).times);
 
         far.receive_danger(Play.Player.transform.position, line[2]);
         Use(play, 22, 0);

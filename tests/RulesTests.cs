@@ -15,6 +15,9 @@ public class MapRulesTests
             Play.Map.clear_map();
             Play.Map.creatdun(seed % 3);
             int entrance = Play.Map.get_a_position_for_player(), exit = Play.Map.wOf.Count - Play.Map.map_W - 2;
+            // Items are placed on road cells: each at most once, never on the entrance.
+            Assert.Equal(Play.Map.road.Distinct().Count(), Play.Map.road.Count);
+            Assert.DoesNotContain(entrance, Play.Map.road);
             Play.Map.init_map_path_finding();
             Play.Map.creat_map_path_finding(entrance);
             // The exit cell blocks moves, so one of its neighbours must be reached.

@@ -68,11 +68,14 @@ public class SkillTests
         guard.receive_danger(Play.Player.transform.position, line[0]);
         Play.Ui.OF_skill_spacing(20, 0);
         Play.Ui.OF_skill_spacing(14, 1);
+        Play.Player.ice(3);
         play.Do("slot 1", "tap " + Play.FaceTo(line[1]));
         Assert.Equal(line[2], guard.map_id);
         Assert.Equal(line[1], Play.Player.map_id);
         Assert.True(guard.time_stun > 0);
         Assert.Equal(6, Play.Player.power);
+        // The charge with its knock-back is one turn.
+        Assert.Equal(2, Play.Player.ice_turn);
 
         Random.InitState(3);
         play.Do("slot 2", "tap " + Play.FaceTo(line[2]));
