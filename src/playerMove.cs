@@ -77,9 +77,8 @@ public class playerMove : P_moveObj
         power_img_update();
         stealth_turn = 0;
         dis_stealth_fun();
-        poisoning_turn = 0;
+        dis_poisoning();
         unrivalled_turn = 0;
-        UiManager.UiManager_instance.disShow_state(0);
         UiManager.UiManager_instance.disShow_state(1);
         ice_turn = 0;
         anim.enabled = true;
