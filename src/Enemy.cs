@@ -179,7 +179,7 @@ public class Enemy : P_moveObj
             EyeView(Face);
             if (check_view())
             {
-                ganger_active();
+                danger_active();
             }
         }
         EyeView(Face);
@@ -191,7 +191,7 @@ public class Enemy : P_moveObj
     {
         if (check_view())
         {
-            ganger_active();
+            danger_active();
         }
         else
         {
@@ -366,7 +366,7 @@ public class Enemy : P_moveObj
     /// <summary>
     /// 进入危险状态方法
     /// </summary>
-    public void ganger_active()
+    public void danger_active()
     {
         view_W = warn_view_w;
         Eye_obj = Eye_obj_state[2];
@@ -438,7 +438,7 @@ public class Enemy : P_moveObj
         go_start = false;
         danger_position = position;
         danger_map_id = id;
-        ganger_active();
+        danger_active();
     }
     /// <summary>
     /// 收到警戒信号
@@ -465,7 +465,7 @@ public class Enemy : P_moveObj
         {
             if (check_view())
             {
-                ganger_active();
+                danger_active();
                 EyeView(Face);
                 Vector3 position = facepoint(Face);
                 Destroy_eyeView();
@@ -544,7 +544,7 @@ public class Enemy : P_moveObj
         {
             time_stun--;
             show_times(time_stun);
-            map.map_instance.dis_stealt1h(map_id);
+            map.map_instance.dis_stealth(map_id);
             if (time_stun <= 0)
             {
                 Dis_show_times();
@@ -561,7 +561,7 @@ public class Enemy : P_moveObj
                 EyeView(Face);
                 if (check_view())
                 {
-                    ganger_active();
+                    danger_active();
                     EyeView(Face);
                 }
             }
@@ -573,7 +573,7 @@ public class Enemy : P_moveObj
             EyeView(Face);
             if (check_view())
             {
-                ganger_active();
+                danger_active();
                 EyeView(Face);
             }
         }
@@ -625,11 +625,11 @@ public class Enemy : P_moveObj
     /// <summary>
     /// 死亡记忆，判断是否留下尸体
     /// </summary>
-    /// <param name="d_falg"></param>
-    public void set_die(bool d_falg)
+    /// <param name="d_flag"></param>
+    public void set_die(bool d_flag)
     {
         is_die = true;
-        die_flag = d_falg;
+        die_flag = d_flag;
         if (eyeviewPoint != null)
         {
             Destroy(eyeviewPoint.gameObject);
@@ -739,7 +739,7 @@ public class Enemy : P_moveObj
                         find_warn_clone.transform.parent = transform;
                         Destroy(find_warn_clone, 0.8f);
                         UiManager.UiManager_instance.show_game_note("你被发现，隐身状态失效！");
-                        ganger_active();
+                        danger_active();
                         // The reveal only turns the guard to hunt; no attack is made this turn.
                         is_attack = false;
                     }

@@ -263,18 +263,18 @@ public class SKILL_fun : MonoBehaviour
             SKILL_manager.skill_instance.out_thing();
             return;
         }
-        bool falg = false;
+        bool flag = false;
         switch (UiManager.UiManager_instance.thing_obj_tag)
         {
-            // An empty tag means nothing is underfoot, so falg stays false and nothing is
+            // An empty tag means nothing is underfoot, so flag stays false and nothing is
             // destroyed.
             case "":
                 break;
             case "resource_bullet":
-                if (SKILL_manager.skill_instance.skill_list[9].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[9].skill_times_add()) flag = true;
                 break;
             case "resource_boom":
-                if (SKILL_manager.skill_instance.skill_list[3].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[3].skill_times_add()) flag = true;
                 break;
             case "resource_box":
                 playerMove.instan.open_box();
@@ -290,7 +290,7 @@ public class SKILL_fun : MonoBehaviour
                    map.map_instance.resource_generate1(1,playerMove.instan.map_id); 
                 }
                 // A chest is used up whether it held a trap or a reward.
-                falg = true;
+                flag = true;
                 break;
             case "resource_box_e":
                 int add_condition=UiManager.UiManager_instance.thing_obj.GetComponent<box_e>().open_condition;
@@ -301,58 +301,58 @@ public class SKILL_fun : MonoBehaviour
                 playerMove.instan.open_box();
                 UiManager.UiManager_instance.show_game_note("打开箱子");
                 map.map_instance.resource_generate1(1,playerMove.instan.map_id); 
-                falg = true;
+                flag = true;
                 }else{
                 UiManager.UiManager_instance.show_game_note_add("罪恶值不足！");
-                falg = false;
+                flag = false;
                     break;                   
                 }
                 break;
             case "resource_stealth":
-                if (SKILL_manager.skill_instance.skill_list[4].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[4].skill_times_add()) flag = true;
                 break;
             case "resource_dis_poisoning":
-                if (SKILL_manager.skill_instance.skill_list[5].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[5].skill_times_add()) flag = true;
                 break;
             case "resource_unrivalled":
-                if (SKILL_manager.skill_instance.skill_list[6].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[6].skill_times_add()) flag = true;
                 break;
             case "resource_attack_fury":
-                if (SKILL_manager.skill_instance.skill_list[7].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[7].skill_times_add()) flag = true;
                 break;
             case "resource_fly":
-                if (SKILL_manager.skill_instance.skill_list[8].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[8].skill_times_add()) flag = true;
                 break;
             case "resource_die":
-                if (SKILL_manager.skill_instance.skill_list[10].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[10].skill_times_add()) flag = true;
                 break;
             case "resource_stun":
-                if (SKILL_manager.skill_instance.skill_list[11].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[11].skill_times_add()) flag = true;
                 break;
             case "resource_dis_ice":
-                if (SKILL_manager.skill_instance.skill_list[12].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[12].skill_times_add()) flag = true;
                 break;
             case "resource_arrow":
-                if (SKILL_manager.skill_instance.skill_list[14].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[14].skill_times_add()) flag = true;
                 break;
             case "resource_eye":
-                if (SKILL_manager.skill_instance.skill_list[16].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[16].skill_times_add()) flag = true;
                 break;
             case "resource_change":
-                if (SKILL_manager.skill_instance.skill_list[19].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[19].skill_times_add()) flag = true;
                 break;
             case "resource_forget":
-                if (SKILL_manager.skill_instance.skill_list[22].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[22].skill_times_add()) flag = true;
                 break;
             case "resource_hack":
-                if (SKILL_manager.skill_instance.skill_list[23].skill_times_add()) falg = true;
+                if (SKILL_manager.skill_instance.skill_list[23].skill_times_add()) flag = true;
                 break;
             default:
                 break;
         }
         // The ground object is removed only when the pickup succeeded, so a full bag leaves it
         // there to pick up later.
-        if (falg)
+        if (flag)
         {
             // Taken off the ground at once, so check_thing below no longer finds it.
             UiManager.UiManager_instance.thing_obj.SetActive(false);

@@ -41,7 +41,7 @@ public class brush_stealth : MonoBehaviour,Dynamic_env
             {
 
                 UiManager.UiManager_instance.show_game_note("出草丛！");
-                playerMove.instan.prush_dis_steath_fun();
+                playerMove.instan.brush_dis_stealth_fun();
                 playerMove.instan.stealth_flag2=false;
                 is_on = false;
             }

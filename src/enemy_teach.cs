@@ -44,7 +44,7 @@ public class enemy_teach : Enemy
         bool result = check_view();
         if (result)
         {
-            ganger_active();
+            danger_active();
         }
         EyeView(Face);
     }
@@ -56,7 +56,7 @@ public class enemy_teach : Enemy
         bool result = check_view();
         if (result)
         {
-            ganger_active();
+            danger_active();
         }
         EyeView(Face);
     }

@@ -55,7 +55,7 @@ public class map : MonoBehaviour
 
     public float obj_w = 0.56f;
     public float obj_h = 0.5f;
-    List<Vector3> gridposittion = new List<Vector3>();   //位置
+    List<Vector3> gridposition = new List<Vector3>();   //位置
     public List<int> wOf = new List<int>();    //地图存储的数字
 
     Vector3 player_position = new Vector3(0,0,0);
@@ -225,11 +225,11 @@ public class map : MonoBehaviour
         // mirrors it near the top-right: with 16x16, the entrance is 17 and the exit is 256-16-2 =
         // 238.
         index_player = map_W + 1;
-        player_position = gridposittion[index_player];
+        player_position = gridposition[index_player];
         wOf[index_player] = map_road1;
         index_exit = wOf.Count - map_W - 2;
         wOf[index_exit] = map_road1;
-        exit_position = gridposittion[index_exit];
+        exit_position = gridposition[index_exit];
     }
 
     public void resource_generate(int n)
@@ -248,7 +248,7 @@ public class map : MonoBehaviour
             int x = Random.Range(0, road.Count);
             int pos = road[x];
             road.RemoveAt(x);
-            GameObject instance = Instantiate(toInstantiate, gridposittion[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
             instance.transform.parent = manager_resource;
         }
     }
@@ -257,7 +257,7 @@ public class map : MonoBehaviour
     {
         GameObject toInstantiate;
         toInstantiate = SKILL_manager.skill_instance.skill_list[id].resource_obj;
-        GameObject instance = Instantiate(toInstantiate, gridposittion[pos], transform.rotation) as GameObject;
+        GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
         instance.transform.parent = manager_resource;
     }
 
@@ -268,7 +268,7 @@ public class map : MonoBehaviour
         for (int i = 0; i < n; i++)
         {            var x = Random.Range(0, resource_obj.Length);
                 var toInstantiate = resource_obj[x];
-                var instance = Instantiate(toInstantiate, gridposittion[pos], transform.rotation) as GameObject;
+                var instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
                 instance.transform.parent = manager_resource;
 
         }
@@ -305,7 +305,7 @@ public class map : MonoBehaviour
                 {
                     wOf.Add(map_road1);
                 }
-                gridposittion.Add(new Vector3(j * obj_w+add_w, i * obj_h, 0f));
+                gridposition.Add(new Vector3(j * obj_w+add_w, i * obj_h, 0f));
             }
         }
     }
@@ -481,7 +481,7 @@ public class map : MonoBehaviour
     {
         wOf[map_id] = map_road;
     }
-    public void dis_stealt1h(int map_id)
+    public void dis_stealth(int map_id)
     {
         wOf[map_id] = map_people;
     }
@@ -524,11 +524,11 @@ public class map : MonoBehaviour
                 toIn = wallInstantiate;
             }
 
-            GameObject instance = Instantiate(toIn, gridposittion[i], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation) as GameObject;
             instance.transform.parent = managergobj;
             if (GameManage.instance.is_black == 1)
             {
-                instance = Instantiate(map_black, gridposittion[i], transform.rotation) as GameObject;
+                instance = Instantiate(map_black, gridposition[i], transform.rotation) as GameObject;
                 instance.transform.parent = managergobj;
             }
         }
@@ -682,7 +682,7 @@ public class map : MonoBehaviour
             // Marking the cell as occupied affects both pathfinding costs and is_move.
             wOf[pos] = map_people;
             enemy_pool.RemoveAt(m);
-            GameObject instance = Instantiate(toInstantiate, gridposittion[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
             instance.GetComponent<Enemy>().init(pos);
             instance.transform.parent = manager_ememy;
         }
@@ -701,7 +701,7 @@ public class map : MonoBehaviour
             var m = Random.Range(0, wall_pool.Count);
             int pos = wall_pool[m];
             wall_pool.RemoveAt(m);
-            GameObject instance = Instantiate(toInstantiate, gridposittion[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
             instance.GetComponent<eyeObj>().init(pos);
             instance.transform.parent = manager_action_thing;
         }
@@ -709,12 +709,12 @@ public class map : MonoBehaviour
 
     /// <summary>
     /// Must run before creatdun is called again, because the generation steps append to wOf and
-    /// gridposittion instead of replacing them.
+    /// gridposition instead of replacing them.
     /// </summary>
     public void clear_map()
     {
         wOf.Clear();
-        gridposittion.Clear();
+        gridposition.Clear();
         stack_wall.Clear();
         queue_path.Clear();
         road.Clear();
@@ -748,7 +748,7 @@ public class map : MonoBehaviour
     //对外接口
     public Vector3 get_position_by_id(int map_id)
     {
-        return gridposittion[map_id];
+        return gridposition[map_id];
     }
 
     public bool is_road(int map_id)
@@ -827,7 +827,7 @@ public class map : MonoBehaviour
                 toIn = wallInstantiate;
             }
 
-            GameObject instance = Instantiate(toIn, gridposittion[i], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation) as GameObject;
             instance.transform.parent = managergobj;
         }
         Vector3 pos = get_a_position_for_exit();
@@ -854,7 +854,7 @@ public class map : MonoBehaviour
                 // ws must hold at least map_W * map_H values in row order.
                 wOf.Add(ws[j]);
                 j++;
-                gridposittion.Add(new Vector3(k * obj_w + add_w, i * obj_h, 0f));
+                gridposition.Add(new Vector3(k * obj_w + add_w, i * obj_h, 0f));
             }
         }
     }

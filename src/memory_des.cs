@@ -11,13 +11,13 @@ public class memory_des : MonoBehaviour {
     int des_index;
     int page_max_num = 6;
     int max_page_num;
-    bool button_falg=false;
-    bool button_falg1 = true;
+    bool button_flag=false;
+    bool button_flag1 = true;
     string memory_txt;
 
 	void Start () {
         memory_des_note.SetActive(false);
-        button_falg1 = true;
+        button_flag1 = true;
 	}
 
     public void memory_des_note_open()
@@ -26,11 +26,11 @@ public class memory_des : MonoBehaviour {
         {
             return;
         }
-        if (!button_falg1)
+        if (!button_flag1)
         {
             return;
         }
-        button_falg1 = false;
+        button_flag1 = false;
         memory_num = playerMove.instan.load_memory();
         des_index = 1;
         // Page count is rounded up: 13 memories at 6 per page give 3 pages, and 0 memories give 0
@@ -44,9 +44,9 @@ public class memory_des : MonoBehaviour {
             max_page_num = 0;
         }
         max_page_num += memory_num / page_max_num;
-        // button_falg stays false until a page has been drawn, so the page buttons do nothing
+        // button_flag stays false until a page has been drawn, so the page buttons do nothing
         // until the first page is ready.
-        button_falg = false;
+        button_flag = false;
         string path = Application.streamingAssetsPath + "/gameData.xml";
         WWW m_file = new WWW(path);
         // Busy-waits on the main thread until the file has loaded, which blocks the frame until
@@ -57,7 +57,7 @@ public class memory_des : MonoBehaviour {
         memory_txt = m_file.text;
         m_file = null;
         memory_des_note.SetActive(true);
-        button_falg1 = true;
+        button_flag1 = true;
         show_des_page(des_index);
     }
 
@@ -70,12 +70,12 @@ public class memory_des : MonoBehaviour {
 
     public void note_pre()
     {
-        if (button_falg)
+        if (button_flag)
         {
             if (des_index > 1)
             {
                 des_index--;
-                button_falg = false;
+                button_flag = false;
                 show_des_page(des_index);
             }
         }
@@ -83,12 +83,12 @@ public class memory_des : MonoBehaviour {
 
     public void note_next()
     {
-        if (button_falg)
+        if (button_flag)
         {
             if (des_index < max_page_num)
             {
                 des_index++;
-                button_falg = false;
+                button_flag = false;
                 show_des_page(des_index);
             }
         }
@@ -113,7 +113,7 @@ public class memory_des : MonoBehaviour {
                 note_des_clear(i);
             }
         }
-        button_falg = true;
+        button_flag = true;
     }
 
     /// <summary>

@@ -314,7 +314,7 @@ public class playerMove : P_moveObj
     }
 
 
-    public Vector2 get_pos_by_fcee_and_len(int face, int len)
+    public Vector2 get_pos_by_face_and_len(int face, int len)
     {
         Vector3 pos = facepoint(face);
         Vector2 start = transform.position;
@@ -538,7 +538,7 @@ public class playerMove : P_moveObj
     public void state_return()
     {
         polycoll.enabled = true;
-        map.map_instance.dis_stealt1h(map_id);
+        map.map_instance.dis_stealth(map_id);
     }
 
     public void state_ice_return()
@@ -600,7 +600,7 @@ public class playerMove : P_moveObj
 
     }
 
-    public void prush_dis_steath_fun()
+    public void brush_dis_stealth_fun()
     {
         if (stealth_turn <= 0)
         {

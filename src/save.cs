@@ -55,7 +55,7 @@ public class Scene2Script : MonoBehaviour
 // Xml文件处理器
 public class xmlSave : MonoBehaviour
 {
-    private string syory1 = "none";
+    private string story = "none";
     private string str_id = "1";
     public void CreateXml(string Fname)
     {
@@ -140,18 +140,18 @@ public class xmlSave : MonoBehaviour
     {
         GUILayout.Label("剧情:", GUILayout.Height(25));
         str_id = GUILayout.TextField(str_id, GUILayout.Height(25));
-        GUILayout.Label(syory1, GUILayout.Height(250));
+        GUILayout.Label(story, GUILayout.Height(250));
         if (GUILayout.Button("显示数据", GUILayout.Height(25)))
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                syory1 = ReadXml_android("gameData.xml", str_id);
+                story = ReadXml_android("gameData.xml", str_id);
             }
             else
             {
-                syory1 = ReadXml("gameData.xml", str_id);
+                story = ReadXml("gameData.xml", str_id);
             }
-            Debug.Log(syory1);
+            Debug.Log(story);
         }
     }
 }

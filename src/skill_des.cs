@@ -17,7 +17,7 @@ public class skill_des : MonoBehaviour
     /// <summary>
     /// Blocks page turns until show_des_page has finished, so one click moves only one page.
     /// </summary>
-    private bool button_falg;
+    private bool button_flag;
     // Start is called before the first frame update
     void Start()
     {
@@ -40,7 +40,7 @@ public class skill_des : MonoBehaviour
             max_page_num = 0;
         }
         max_page_num += skill_num / page_max_num;
-        button_falg = false;
+        button_flag = false;
         skill_des_note.SetActive(true);
         show_des_page(des_index);
     }
@@ -50,19 +50,19 @@ public class skill_des : MonoBehaviour
     }
     public void note_pre()
     {
-        if (button_falg&&des_index > 1)
+        if (button_flag&&des_index > 1)
         {
             des_index--;
-            button_falg = false;
+            button_flag = false;
             show_des_page(des_index);
         }
     }
     public void note_next()
     {
-        if (button_falg&&des_index < max_page_num)
+        if (button_flag&&des_index < max_page_num)
         {
             des_index++;
-            button_falg = false;
+            button_flag = false;
             show_des_page(des_index);
         }
     }
@@ -89,6 +89,6 @@ public class skill_des : MonoBehaviour
                 note_des_clear(i);
             }
         }
-        button_falg = true;
+        button_flag = true;
     }
 }

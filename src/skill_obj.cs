@@ -73,7 +73,7 @@ public class skill_obj : MonoBehaviour
             if (tag == "none") {
                 if (hit.transform == null)
                 {
-                    pos =playerMove.instan.get_pos_by_fcee_and_len(i, attack_len);
+                    pos =playerMove.instan.get_pos_by_face_and_len(i, attack_len);
                 }
                 else { continue; }
             }

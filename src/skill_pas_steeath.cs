@@ -60,7 +60,7 @@ public class skill_pas_steeath : skill_obj
             // unless skill stealth is still running.
             map_id = map_id_temp;
             playerMove.instan.stealth_flag1 = false;
-            playerMove.instan.prush_dis_steath_fun();
+            playerMove.instan.brush_dis_stealth_fun();
         }
     }
 }
