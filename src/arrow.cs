@@ -14,8 +14,8 @@ public class arrow : Bullet
             if (Random.Range(0, 10) > 4 - playerMove.instan.Lucky_value)
             {
                 other.GetComponent<Enemy>().checkDie();
-                GameObject tempp = Instantiate(acr_arrow, other.gameObject.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
-                tempp.transform.parent = SKILL_manager.skill_instance.manager_skill_obj;
+                GameObject acr_arrow_clone = Instantiate(acr_arrow, other.gameObject.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
+                acr_arrow_clone.transform.parent = SKILL_manager.skill_instance.manager_skill_obj;
             }
             else
             {
@@ -24,8 +24,8 @@ public class arrow : Bullet
                 // alert level never goes down.
                 if (!other.GetComponent<Enemy>().danger && !other.GetComponent<Enemy>().warn)
                     other.GetComponent<Enemy>().to_warn_active();
-                GameObject tempp = Instantiate(acr_arrow, other.gameObject.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
-                tempp.transform.parent = SKILL_manager.skill_instance.manager_skill_obj;
+                GameObject acr_arrow_clone = Instantiate(acr_arrow, other.gameObject.transform.position, Quaternion.Euler(new Vector3(0, 0, 0)));
+                acr_arrow_clone.transform.parent = SKILL_manager.skill_instance.manager_skill_obj;
             }
         }
     }

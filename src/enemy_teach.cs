@@ -29,10 +29,10 @@ public class enemy_teach : Enemy
         Enemy_sprite.sprite = die_sprite;
         if (die_flag)
         {
-            GameObject ddd = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
-            die_enemy d_obj = ddd.GetComponent<die_enemy>();
+            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
+            die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
             d_obj.map_id = map_id;
-            ddd.transform.parent = map.map_instance.manager_ememy;
+            c_die_enemy.transform.parent = map.map_instance.manager_ememy;
         }
 
         map.map_instance.update_map_id_by_die(map_id);
@@ -69,10 +69,10 @@ public class enemy_teach : Enemy
         Enemy_sprite.sprite = die_sprite;
         if (die_flag)
         {
-            GameObject ddd = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
-            die_enemy d_obj = ddd.GetComponent<die_enemy>();
+            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
+            die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
             d_obj.map_id = map_id;
-            ddd.transform.parent = teach_manager.t_instance.t_managergobj;
+            c_die_enemy.transform.parent = teach_manager.t_instance.t_managergobj;
         }
         // Values 6 to 9 of the 0 to 9 roll drop a resource, which is a 40% chance.
         int i = Random.Range(0, 10);

@@ -41,8 +41,8 @@ public class magic_fire : Trigger_die_enemy
             // collider under it; only ice_blockinglayer is tested.
             RaycastHit2D hit = Physics2D.Linecast(end, start, ice_blockinglayer);
             // Nothing is hit where no ice lies under the trap.
-            ice_smooth test = hit.transform != null ? hit.transform.GetComponent<ice_smooth>() : null;
-            if (test != null)
+            ice_smooth ice = hit.transform != null ? hit.transform.GetComponent<ice_smooth>() : null;
+            if (ice != null)
             {
                 // Grid cell becomes map_wall (0 in the grid code) and a wall[0] prefab is spawned
                 // at the same spot before the ice object is removed.

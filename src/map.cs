@@ -100,11 +100,11 @@ public class map : MonoBehaviour
         manager_resource = new GameObject("manager_resource").transform;
     }
 
-    public void init_map_path(int[] arry)
+    public void init_map_path(int[] array)
     {
-        for (int i=0;i<arry.Length;i++)
+        for (int i=0;i<array.Length;i++)
         {
-            arry[i] = -2;
+            array[i] = -2;
         }
     }
 
@@ -243,8 +243,8 @@ public class map : MonoBehaviour
             }
             // road shrinks as items are placed, so no two items ever share a cell. Placement stops
             // early once it runs out.
-            int inde = Random.Range(0, resource_box.Length);
-            GameObject toInstantiate = resource_box[inde];
+            int index = Random.Range(0, resource_box.Length);
+            GameObject toInstantiate = resource_box[index];
             int x = Random.Range(0, road.Count);
             int pos = road[x];
             road.RemoveAt(x);

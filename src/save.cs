@@ -100,9 +100,9 @@ public class xmlSave : MonoBehaviour
             if (xn.GetAttribute("id") == story_id)
             {
                 string t = string.Empty;
-                foreach (XmlElement aa in xn)
+                foreach (XmlElement element in xn)
                 {
-                    t = t + "," + aa.InnerText;
+                    t = t + "," + element.InnerText;
                 }
                 return t;
             }
@@ -124,9 +124,9 @@ public class xmlSave : MonoBehaviour
                 if (xn.GetAttribute("id") == story_id)
                 {
                     string t = string.Empty;
-                    foreach (XmlElement aa in xn)
+                    foreach (XmlElement element in xn)
                     {
-                        t = t + "," + aa.InnerText;
+                        t = t + "," + element.InnerText;
                     }
                     return t;
                 }

@@ -43,8 +43,9 @@ public class skill_door : skill_obj
     public override void attack_range()
     {
         face_select_init();//初始化各个方向
-        // The number of valid cell ids is map_W * map_H; ids outside 0 to cou-1 lie off the map.
-        int cou = map.map_instance.map_W * map.map_instance.map_H;
+        // The number of valid cell ids is map_W * map_H; ids outside 0 to cell_count-1 lie off the
+        // map.
+        int cell_count = map.map_instance.map_W * map.map_instance.map_H;
         int temp_id; bool is_push = true;
         for (int i = 0; i <= 5; i++)
         {
@@ -56,7 +57,7 @@ public class skill_door : skill_obj
                 temp_id = map.map_instance.get_map_id_by_face(temp_id, i);
                 // Any step that is off the map or has a person on it blocks the whole line,
                 // including cells along the way.
-                if (temp_id < 0 || temp_id >= cou || map.map_instance.is_people(temp_id))//判定是否有人挡住
+                if (temp_id < 0 || temp_id >= cell_count || map.map_instance.is_people(temp_id))//判定是否有人挡住
                 {
                     is_push = false;
                 }

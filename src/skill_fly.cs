@@ -59,8 +59,8 @@ public class skill_fly : skill_obj
     {
         face_select_init();//初始化各个方向
         // The total cell count bounds valid ids; stepping past an edge gives an id outside 0 to
-        // cou-1.
-        int cou = map.map_instance.map_W * map.map_instance.map_H;
+        // cell_count-1.
+        int cell_count = map.map_instance.map_W * map.map_instance.map_H;
         int temp_id; bool is_push = true;
         for (int i = 0; i <= 5; i++)
         {
@@ -72,7 +72,7 @@ public class skill_fly : skill_obj
                 temp_id = map.map_instance.get_map_id_by_face(temp_id, i);
                 // Every cell along the path must be free and on the map, not only the landing
                 // cell.
-                if (temp_id < 0 || temp_id >= cou || map.map_instance.is_people(temp_id))//判定是否有人挡住
+                if (temp_id < 0 || temp_id >= cell_count || map.map_instance.is_people(temp_id))//判定是否有人挡住
                 {
                     is_push = false;
                 }

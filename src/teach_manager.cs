@@ -128,14 +128,14 @@ public class teach_manager : MonoBehaviour {
 
     public void teach_enemy_die_init(int id)
     {
-        GameObject ddd = Instantiate(teacher_enemy_die_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
-        die_enemy d_obj = ddd.GetComponent<die_enemy>();
+        GameObject instance = Instantiate(teacher_enemy_die_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        die_enemy d_obj = instance.GetComponent<die_enemy>();
         d_obj.map_id = id;
-        ddd.transform.parent = t_managergobj;
+        instance.transform.parent = t_managergobj;
 
         // A second object, scr_obj, is spawned on the same cell as the corpse.
-        ddd = Instantiate(scr_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
-        ddd.transform.parent = t_managergobj;
+        instance = Instantiate(scr_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        instance.transform.parent = t_managergobj;
     }
 
     public void skip_obj_is_show(bool is_show)
