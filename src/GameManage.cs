@@ -210,7 +210,7 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
         int max_enemy_skill_num = 10;
         if (difficult == 0)
         {
-            playerMove.instan.add_power((int)2);
+            playerMove.instan.add_power(2);
             max_enemy_skill_num = 20;
         }
         if (enemy_skill_num >= max_enemy_skill_num)

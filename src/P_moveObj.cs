@@ -17,7 +17,7 @@ public abstract class P_moveObj : movObj
     }
     protected virtual bool Move (float xdir, float ydir)
     {
-        Vector2 start = (Vector2)transform.position;
+        Vector2 start = transform.position;
         Vector2 end = start + new Vector2(xdir, ydir);
         // The linecast runs from the target to 0.1 up and right of it, so only the target cell is
         // tested, not the path.

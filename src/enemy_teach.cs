@@ -29,7 +29,7 @@ public class enemy_teach : Enemy
         Enemy_sprite.sprite = die_sprite;
         if (die_flag)
         {
-            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
+            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation);
             die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
             d_obj.map_id = map_id;
             c_die_enemy.transform.parent = map.map_instance.manager_ememy;
@@ -69,7 +69,7 @@ public class enemy_teach : Enemy
         Enemy_sprite.sprite = die_sprite;
         if (die_flag)
         {
-            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation) as GameObject;
+            GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation);
             die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
             d_obj.map_id = map_id;
             c_die_enemy.transform.parent = teach_manager.t_instance.t_managergobj;

@@ -26,7 +26,7 @@ public class magic_soil:MonoBehaviour,Dynamic_env
         // it down.
         GameManage.instance.action_thing.Add(transform.gameObject);
         time_num = 3;
-        times_obj = Instantiate(UiManager.UiManager_instance.show_timws_obj, transform.position+new Vector3(0.1f,-0.1f,0) , Quaternion.identity) as GameObject;
+        times_obj = Instantiate(UiManager.UiManager_instance.show_timws_obj, transform.position+new Vector3(0.1f,-0.1f,0) , Quaternion.identity);
         // UI_num is indexed by the remaining count, so it must hold sprites for 0 through 3.
         times_obj.GetComponent<SpriteRenderer>().sprite = UiManager.UiManager_instance.UI_num[time_num];
         times_obj.transform.parent = transform;

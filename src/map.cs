@@ -248,7 +248,7 @@ public class map : MonoBehaviour
             int x = Random.Range(0, road.Count);
             int pos = road[x];
             road.RemoveAt(x);
-            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation);
             instance.transform.parent = manager_resource;
         }
     }
@@ -257,7 +257,7 @@ public class map : MonoBehaviour
     {
         GameObject toInstantiate;
         toInstantiate = SKILL_manager.skill_instance.skill_list[id].resource_obj;
-        GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
+        GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation);
         instance.transform.parent = manager_resource;
     }
 
@@ -268,7 +268,7 @@ public class map : MonoBehaviour
         for (int i = 0; i < n; i++)
         {            var x = Random.Range(0, resource_obj.Length);
                 var toInstantiate = resource_obj[x];
-                var instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
+                var instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation);
                 instance.transform.parent = manager_resource;
 
         }
@@ -524,23 +524,23 @@ public class map : MonoBehaviour
                 toIn = wallInstantiate;
             }
 
-            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation);
             instance.transform.parent = managergobj;
             if (GameManage.instance.is_black == 1)
             {
-                instance = Instantiate(map_black, gridposition[i], transform.rotation) as GameObject;
+                instance = Instantiate(map_black, gridposition[i], transform.rotation);
                 instance.transform.parent = managergobj;
             }
         }
         Vector3 pos = get_a_position_for_exit();
-        GameObject instan = Instantiate(exit[flag], pos, transform.rotation) as GameObject;
+        GameObject instan = Instantiate(exit[flag], pos, transform.rotation);
         instan.transform.parent = managergobj;
         // Exit code 16 is set after the tiles are spawned, so the exit cell is drawn as floor but
         // still blocks movement.
         wOf[index_exit] = map_exit;
         pos = player_position;
 
-        GameObject insta = Instantiate(entrance[flag], pos, transform.rotation) as GameObject;
+        GameObject insta = Instantiate(entrance[flag], pos, transform.rotation);
         insta.transform.parent = managergobj;
     }
 
@@ -682,7 +682,7 @@ public class map : MonoBehaviour
             // Marking the cell as occupied affects both pathfinding costs and is_move.
             wOf[pos] = map_people;
             enemy_pool.RemoveAt(m);
-            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation);
             instance.GetComponent<Enemy>().init(pos);
             instance.transform.parent = manager_ememy;
         }
@@ -701,7 +701,7 @@ public class map : MonoBehaviour
             var m = Random.Range(0, wall_pool.Count);
             int pos = wall_pool[m];
             wall_pool.RemoveAt(m);
-            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toInstantiate, gridposition[pos], transform.rotation);
             instance.GetComponent<eyeObj>().init(pos);
             instance.transform.parent = manager_action_thing;
         }
@@ -827,18 +827,18 @@ public class map : MonoBehaviour
                 toIn = wallInstantiate;
             }
 
-            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation) as GameObject;
+            GameObject instance = Instantiate(toIn, gridposition[i], transform.rotation);
             instance.transform.parent = managergobj;
         }
         Vector3 pos = get_a_position_for_exit();
 
-        GameObject instan = Instantiate(teach_manager.t_instance.exit_teach, pos, transform.rotation) as GameObject;
+        GameObject instan = Instantiate(teach_manager.t_instance.exit_teach, pos, transform.rotation);
         instan.transform.parent = managergobj;
         // In the tutorial the exit cell stays walkable road (2) and is not blocked.
         wOf[index_exit] = 2;
         pos = player_position;
 
-        GameObject insta = Instantiate(entrance[0], pos, transform.rotation) as GameObject;
+        GameObject insta = Instantiate(entrance[0], pos, transform.rotation);
         insta.transform.parent = managergobj;
     }
 
@@ -874,7 +874,7 @@ public class map : MonoBehaviour
 
     public void ice_to_water(Vector3 pos)
     {
-        GameObject newobj = Instantiate(wall[0],pos , transform.rotation) as GameObject;
+        GameObject newobj = Instantiate(wall[0],pos , transform.rotation);
         newobj.transform.parent = managergobj;
     }
 

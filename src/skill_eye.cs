@@ -24,11 +24,11 @@ public class skill_eye : skill_obj
     public override void skill_release(Vector2 position, int face, Vector3 player_position)
     {//释放技能
 
-        Vector3 pos1 = (Vector3)position;
+        Vector3 pos1 = position;
         // A short diagonal linecast from pos2 back to pos1 picks up an eye-layer object that
         // overlaps the cell.
         Vector3 pos2 = pos1 + new Vector3(0.3f, 0.3f, 0);
-        RaycastHit2D hit2d = Physics2D.Linecast((Vector2)pos2, (Vector2)pos1, blockinglayer_eye);
+        RaycastHit2D hit2d = Physics2D.Linecast(pos2, pos1, blockinglayer_eye);
         if (hit2d.transform != null)
         {
             Destroy(hit2d.transform.gameObject);
@@ -40,7 +40,7 @@ public class skill_eye : skill_obj
         {
             pos1 = (Vector3)position + playerMove.instan.facepoint_fun(i);
             pos2 = pos1 + new Vector3(0.3f, 0.3f, 0);
-            hit2d = Physics2D.Linecast((Vector2)pos2, (Vector2)pos1, blockinglayer_eye);
+            hit2d = Physics2D.Linecast(pos2, pos1, blockinglayer_eye);
             if (hit2d.transform != null)
             {
                 Destroy(hit2d.transform.gameObject);

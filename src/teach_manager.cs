@@ -104,7 +104,7 @@ public class teach_manager : MonoBehaviour {
 
     public void teach_mark_init(int id)
     {
-        teach_mark = Instantiate(mark, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        teach_mark = Instantiate(mark, map.map_instance.get_position_by_id(id), transform.rotation);
         teach_mark.transform.parent = t_managergobj;
     }
 
@@ -119,7 +119,7 @@ public class teach_manager : MonoBehaviour {
 
     public void teach_enemy_init(int id,int face=2)
     {
-        teacher_enemy = Instantiate(teacher_enemy_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        teacher_enemy = Instantiate(teacher_enemy_obj, map.map_instance.get_position_by_id(id), transform.rotation);
         teacher_enemy.GetComponent<enemy_teach>().enemy_teach_init(id, face);
         teacher_enemy.transform.parent = t_managergobj;
         // Registers the enemy's cell on the map so tile logic treats it as occupied.
@@ -128,13 +128,13 @@ public class teach_manager : MonoBehaviour {
 
     public void teach_enemy_die_init(int id)
     {
-        GameObject instance = Instantiate(teacher_enemy_die_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        GameObject instance = Instantiate(teacher_enemy_die_obj, map.map_instance.get_position_by_id(id), transform.rotation);
         die_enemy d_obj = instance.GetComponent<die_enemy>();
         d_obj.map_id = id;
         instance.transform.parent = t_managergobj;
 
         // A second object, scr_obj, is spawned on the same cell as the corpse.
-        instance = Instantiate(scr_obj, map.map_instance.get_position_by_id(id), transform.rotation) as GameObject;
+        instance = Instantiate(scr_obj, map.map_instance.get_position_by_id(id), transform.rotation);
         instance.transform.parent = t_managergobj;
     }
 
