@@ -467,7 +467,6 @@ public class Enemy : P_moveObj
             {
                 danger_active();
                 EyeView(Face);
-                Vector3 position = facepoint(Face);
                 Destroy_eyeView();
             }
         }

@@ -30,8 +30,7 @@ public class enemy_teach : Enemy
         if (die_flag)
         {
             GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation);
-            die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
-            d_obj.map_id = map_id;
+            c_die_enemy.GetComponent<die_enemy>().map_id = map_id;
             c_die_enemy.transform.parent = map.map_instance.manager_ememy;
         }
 
@@ -41,8 +40,7 @@ public class enemy_teach : Enemy
 
     public void t_eye()
     {
-        bool result = check_view();
-        if (result)
+        if (check_view())
         {
             danger_active();
         }
@@ -53,8 +51,7 @@ public class enemy_teach : Enemy
     {
         // Turns the enemy one facing step before checking its view.
         Face ++;
-        bool result = check_view();
-        if (result)
+        if (check_view())
         {
             danger_active();
         }
@@ -70,8 +67,7 @@ public class enemy_teach : Enemy
         if (die_flag)
         {
             GameObject c_die_enemy = Instantiate(die_enemy, transform.position, transform.rotation);
-            die_enemy d_obj = c_die_enemy.GetComponent<die_enemy>();
-            d_obj.map_id = map_id;
+            c_die_enemy.GetComponent<die_enemy>().map_id = map_id;
             c_die_enemy.transform.parent = teach_manager.t_instance.t_managergobj;
         }
         // Values 6 to 9 of the 0 to 9 roll drop a resource, which is a 40% chance.

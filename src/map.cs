@@ -166,8 +166,6 @@ public class map : MonoBehaviour
 
     void mark_face(int map_id,int w)
     {
-        int W = this.map_W;
-        int WW = W - 1;
         int listcount = map_path_finding.Length;
 
         mark_face_fun(map_id, 0, w, listcount);
@@ -498,7 +496,6 @@ public class map : MonoBehaviour
         int j = flag;
 
         GameObject toInstantiate = floorbrick[j];
-        j = flag;
         GameObject wallInstantiate = wall_edge[j];
 
         for (int i = 0; i < wOf.Count; i++)
@@ -800,11 +797,8 @@ public class map : MonoBehaviour
     void teach_boardstep()
     {
         managergobj = new GameObject("managergobj").transform;
-        int j = 0;
-
-        GameObject toInstantiate = floorbrick[j];
-        j = 0;
-        GameObject wallInstantiate = wall_edge[j];
+        GameObject toInstantiate = floorbrick[0];
+        GameObject wallInstantiate = wall_edge[0];
 
         for (int i = 0; i < wOf.Count; i++)
         {

@@ -833,7 +833,6 @@ public class playerMove : P_moveObj
     {
         is_action = true;
         anim.SetBool("trans", true);
-        AnimatorStateInfo thisstate = anim.GetCurrentAnimatorStateInfo(0);
         yield return new WaitForSeconds(0.8f);
         anim.SetBool("trans", false);
         transform.position = position;

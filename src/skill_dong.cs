@@ -58,7 +58,6 @@ public class skill_dong : skill_obj
         for (int i = 0; i <= 5; i++)
         {
             RaycastHit2D hit = playerMove.instan.get_gameobject_by_line(attack_len, blockinglayer_attack, i);
-            Vector2 f_pos = playerMove.instan.get_pos_by_face_and_len(i, attack_len);
             Vector3 pos = new Vector3(-1, -1, -1);
             if (hit.transform != null)
             {

@@ -54,8 +54,7 @@ public class sniperTower : Monitor
             RaycastHit2D hit = Physics2D.Linecast(transform.position, eyeView[i].transform.position, blockinglayer_eye_check);
             if (hit.transform != null && hit.transform.tag == "Player")
             {
-                Vector3 get = hit.transform.position;
-                Vector2 end = new Vector2(get.x, get.y);
+                Vector2 end = hit.transform.position;
                 danger_position = eyeView[i].transform.position;
                 //发现，数据记录
                 int id = map.map_instance.get_map_id_by_face(map_id, MovePoint(danger_position, transform.position));

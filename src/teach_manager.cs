@@ -129,8 +129,7 @@ public class teach_manager : MonoBehaviour {
     public void teach_enemy_die_init(int id)
     {
         GameObject instance = Instantiate(teacher_enemy_die_obj, map.map_instance.get_position_by_id(id), transform.rotation);
-        die_enemy d_obj = instance.GetComponent<die_enemy>();
-        d_obj.map_id = id;
+        instance.GetComponent<die_enemy>().map_id = id;
         instance.transform.parent = t_managergobj;
 
         // A second object, scr_obj, is spawned on the same cell as the corpse.

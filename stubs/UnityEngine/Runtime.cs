@@ -200,12 +200,9 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
     }
 
-    public struct AnimatorStateInfo { }
-
     public class Animator : Behaviour
     {
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => bools[name] = value;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo();
     }
 }
