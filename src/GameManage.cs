@@ -786,18 +786,18 @@ public class GameManage : MonoBehaviour//每个场景都应该拥有一个游戏
             temp = UnityEngine.Random.Range(3, 10);
             if (temp == 8)
             {
-                temp = (18 - 2);
+                temp = 16;
             }
             else if (temp == 9)
             {
-                temp = (22 - 3);
+                temp = 19;
             }
             UiManager.UiManager_instance.reward_spacing(temp, 0);
             // Range(8,15) gives 8..14. 14 becomes 17, so the second offer is one of 8..13 or 17.
             temp = UnityEngine.Random.Range(8, 15);
             if (temp == 14)
             {
-                temp = (18 - 1);
+                temp = 17;
             }
             UiManager.UiManager_instance.reward_spacing(temp, 1);
             UiManager.UiManager_instance.next_show(lever_num);

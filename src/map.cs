@@ -828,8 +828,8 @@ public class map : MonoBehaviour
 
         GameObject instan = Instantiate(teach_manager.t_instance.exit_teach, pos, transform.rotation);
         instan.transform.parent = managergobj;
-        // In the tutorial the exit cell stays walkable road (2) and is not blocked.
-        wOf[index_exit] = 2;
+        // In the tutorial the exit cell stays walkable road and is not blocked.
+        wOf[index_exit] = map_road;
         pos = player_position;
 
         GameObject insta = Instantiate(entrance[0], pos, transform.rotation);
