@@ -80,16 +80,21 @@ public class Session
         if (cmd == "board") return Board();
         if (cmd == "screen") { shown.Clear(); return Screen(); }
         if (cmd == "help") return Help;
+        string unknown = "unknown command: " + line + " (help lists them)\n";
+        if (Gm == null && !SampleCommands.Contains(cmd)) return unknown;
         if (cmd != "story" && cmd != "wait" && Shows("story_screen"))
             return "(the story screen covers the screen: only its story button can be pressed)\n";
         if (OnPanel.TryGetValue(cmd, out var panel) && !panel.Split(' ').Any(Shows))
             return "(no " + cmd + " button on screen: it is on " + panel.Replace(" ", " or ") + ")\n";
-        if (!Do(cmd, arg)) return "unknown command: " + line + " (help lists them)\n";
+        if (!Do(cmd, arg)) return unknown;
         Settle();
         return Screen();
     }
 
     static bool Shows(string panel) => MainScene.Panels.TryGetValue(panel, out var go) && go != null && go.activeInHierarchy;
+
+    /// <summary>What a sample scene (no GameManage) can take: its OnGUI buttons, the mouse, frames and quit.</summary>
+    static readonly string[] SampleCommands = { "press", "type", "click", "wait", "quit" };
 
     /// <summary>Buttons that sit on a panel (or on one of several) and can only be pressed while it shows.</summary>
     static readonly Dictionary<string, string> OnPanel = new Dictionary<string, string>
@@ -109,9 +114,8 @@ public class Session
         switch (cmd)
         {
             case "tap": Tap(n); return true;
-            case "click":
-                var xy = arg.Split(' ');
-                Input.Click(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0));
+            case "click" when arg.Split(' ') is var xy && xy.Length >= 2 && float.TryParse(xy[0], out var x) && float.TryParse(xy[1], out var y):
+                Input.Click(new Vector3(x, y, 0));
                 return true;
             case "wait": for (int i = 0; i < Math.Max(n, 1); i++) Engine.Step(); return true;
             case "type": GUILayout.Type(n, arg.Contains(' ') ? arg.Substring(arg.IndexOf(' ') + 1) : ""); return true;
@@ -123,7 +127,7 @@ public class Session
             case "skip": Gm.skip(); return true;
             case "pause": Gm.game_pase_fun(); return true;
             case "resume": Gm.game_pause_dis_fun(); return true;
-            case "quit": Gm.game_exit(); return true;
+            case "quit": if (Gm == null) Application.Quit(); else Gm.game_exit(); return true;
             case "reteach": Gm.re_teach(); return true;
             case "exittutorial": Gm.teach_over(); return true;
             case "slot" when n >= 1 && n <= 3: new Action[] { Fun.OF_skill_apace1, Fun.OF_skill_apace2, Fun.OF_skill_apace3 }[n - 1](); return true;
@@ -150,7 +154,7 @@ public class Session
             case "optionsclose": Ui.UI_option_show(false); return true;
             case "difficulty": Ui.UI_set_difficult(); return true;
             case "bgm": Ui.button_set_BGM(); return true;
-            case "volume": Ui.BGM_slider.value = float.Parse(arg); Ui.button_slider(); return true;
+            case "volume" when float.TryParse(arg, out var volume): Ui.BGM_slider.value = volume; Ui.button_slider(); return true;
             case "log": Ui.Button_log_show(); return true;
             case "logclose": Ui.Button_log_disShow(); return true;
             case "notes": Ui.show_note(); return true;
@@ -274,6 +278,6 @@ public class Session
   reward 1-2 | choose 1-3 | confirm | cancel | giveup | giveupyes | giveupno
   options | optionsclose | difficulty | bgm | volume V | log | logclose | notes | notesclose
   skills | skillsprev | skillsnext | skillsclose | letters | lettersprev | lettersnext | lettersclose
-  type N TEXT | press LABEL (OnGUI scenes) | board | screen | help
+  type N TEXT | press LABEL (OnGUI scenes, which also take click, wait and quit) | board | screen | help
 ";
 }

@@ -49,5 +49,9 @@ public class BookTests
         Assert.Contains(",Memory 1,(placeholder text of memory 1)", play.Do("press 显示数据"));
         // An unknown id: the file reader answers with the file's path.
         Assert.Contains("gameData.xml", play.Do("type 0 9", "press 显示数据"));
+        // A main-scene command is answered, and quit ends the run.
+        Assert.StartsWith("unknown command", play.Do("skip"));
+        play.Do("quit");
+        Assert.True(Engine.QuitRequested);
     }
 }

@@ -115,6 +115,7 @@ public class StartTests
 
         Assert.Contains("no home button", again.Do("home"));
         Assert.StartsWith("unknown command", again.Do("slot"));
+        Assert.StartsWith("unknown command", again.Do("click 5"));
         screen = again.Do("pause", "home");
         Assert.Contains("home_screen", screen);
     }
@@ -151,6 +152,7 @@ public class StartTests
         Assert.Contains("无BGM", play.Do("bgm"));
         Assert.False(Play.Gm.BGM_audio.isPlaying);
         Assert.Contains("BGM1", play.Do("bgm"));
+        Assert.StartsWith("unknown command", play.Do("volume abc"));
         play.Do("volume 0.25");
         Assert.Equal(0.25f, Play.Gm.BGM_audio.volume);
 
